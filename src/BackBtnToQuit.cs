@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// The Escape key, which is the Android back key, runs onBackBtn when set and quits the app
+/// otherwise.
+/// </summary>
+public class BackBtnToQuit : MonoBehaviour {
+
+	static BackBtnToQuit instance;
+	public static BackBtnToQuit Instance{
+		get{ return instance; }
+	}
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	void OnDestroy()
+	{
+		// Clears the static even when another copy has replaced it.
+		instance = null;
+	}
+
+	public System.Action onBackBtn;
+	void Update () {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
+			if (onBackBtn != null) {
+				onBackBtn ();
+			} else {
+				Application.Quit ();
+			}
+
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// One sub-screen of PlayScene; PlayScene flips IsActiveScene, and every assignment calls
+/// OnActiveScene.
+/// </summary>
+public class GameSceneControl : MonoBehaviour {
+
+	public PlayScene playScene { get; set;}
+
+	private bool isActiveScene;
+	public bool IsActiveScene {
+		get {
+			return isActiveScene;
+		}
+		set {
+			isActiveScene = value;
+			OnActiveScene();
+		}
+	}
+
+	public virtual void OnActiveScene() {
+
+	}
+
+	/// <summary>
+	/// Ons the back key.
+	/// </summary>
+	/// <returns><c>true</c>, if back key was ressed, <c>false</c> otherwise.</returns>
+	public virtual bool OnEscapeKey() {
+		return false;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public struct PageBuildParam  {
+    public int holex;
+    public int holey;
+}

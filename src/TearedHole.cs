@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class TearedHole : MonoBehaviour {
+	public Material material;
+	public Renderer leftMesh;
+	public Renderer rightMesh;
+	public Renderer backMesh;
+	public Renderer frontMesh;
+	public Renderer holeMesh;
+
+	void Start() {
+	}
+	
+	public void Hide() {
+		gameObject.SetActive(false);
+	}
+
+	public void ShowAt(Vector3 pos) {
+		gameObject.SetActive(true);
+
+		var igs = PageManager.Instance.LastFlippedPageMaterial;
+		// The hole takes the colours of the next page in the alternation, so its floor matches
+		// what shows through it.
+		var hole = igs.Next();
+
+		holeMesh.material.color = hole.color2;
+		leftMesh.material.color = igs.color1;
+		rightMesh.material.color = igs.color1;
+		backMesh.material.color = igs.color1;
+		frontMesh.material.color = igs.color2;
+
+		transform.localPosition = pos;
+		iTween.PunchScale(gameObject, Vector3.up * 0.5f, 1.0f);
+	}
+}

@@ -16,6 +16,7 @@ public class AdsHelper {
 
 	static bool adsShowing = false;
 	static Result result;
+	static Action<Result> pendingAction = null;
 
 	static HZIncentivizedAd.AdDisplayListener listener = null;
 
@@ -60,6 +61,11 @@ public class AdsHelper {
 				result = Result.Failed;
 				Debug.Log("@dev : listener 7");
 			}
+			if (pendingAction != null && (result == Result.Failed || state.Equals("incentivized_result_complete"))) {
+				var action = pendingAction;
+				pendingAction = null;
+				action(result);
+			}
 		};
 		HZIncentivizedAd.SetDisplayListener(listener);
 		Debug.Log("@dev : Initialize()");
@@ -78,7 +84,7 @@ public class AdsHelper {
 
 	public static void ShowAds(Action<Result> action) {
 		adsShowing = true;
-		action(result);
+		pendingAction = action;
 		HZIncentivizedAd.Show();
 		Debug.Log("@dev : ShowAds()");
 	}

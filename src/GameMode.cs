@@ -5,6 +5,8 @@ public enum GameMode {
     EasyMode = 0,           
     NormalMode,            
     HardMode,               
+    Arcade,
+    Ghost,
     /// <summary>
     /// ResultView is 101, so ModeCount is 102, not the playable mode count of 3.
     /// </summary>

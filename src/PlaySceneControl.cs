@@ -6,11 +6,6 @@ public enum GameResultType {
 	GameOver
 }
 
-public interface GameLogicContext {
-	void OnGameOver ();
-	void OnFailed ();
-}
-
 public class PlaySceneControl : GameSceneControl, GameLogicContext, PlayGroundListener, PageManagerListener, PlaySceneUIListener {
 	public PageManager pageManager;
 	public PlayGround playGround;

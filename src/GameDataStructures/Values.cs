@@ -1,4 +1,3 @@
-using Thing;
 using UnityEngine;
 
 namespace GameDataStructures

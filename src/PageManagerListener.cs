@@ -1,8 +1,0 @@
-using UnityEngine;
-
-public interface PageManagerListener {
-    PageSetup GetPageSetup(int pageNum);
-    void OnCreatePage(PageControl pc);
-    void OnHalfFlipped(PageControl pc);
-    bool OnPageFlipped(PageControl pc);
-}

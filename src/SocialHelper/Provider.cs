@@ -1,0 +1,10 @@
+namespace SocialHelper
+{
+	public enum Provider
+	{
+		None,
+		Common = None,
+		Facebook,
+		Twitter
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: the social platform and analytics namespaces, which the game only imports.
+namespace UnityEngine.SocialPlatforms
+{
+	public enum UserScope { Global, FriendsOnly }
+}
+
+namespace UnityEngine.Analytics
+{
+	public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled }
+}

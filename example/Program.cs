@@ -35,6 +35,8 @@ static class Program
 				Console.WriteLine("error: " + e.Message);
 			}
 		}
+		// The engine saves the player's progress when the application quits.
+		if (!quit) Application.Quit();
 	}
 
 	static void Run(string[] args)
@@ -48,7 +50,7 @@ static class Program
 		case "drag": Drag(float.Parse(args[1])); break;
 		case "wait": Wait(float.Parse(args[1])); break;
 		case "load": SceneManager.LoadScene(args[1]); Wait(FrameTime); break;
-		case "quit": quit = true; break;
+		case "quit": Application.Quit(); break;
 		default: Console.WriteLine("commands: show, click NAME, key escape, tap X Y, tapcell C R, drag DX, wait SECONDS, load SCENE, quit"); break;
 		}
 	}
@@ -64,7 +66,20 @@ static class Program
 	{
 		return EngineHost.Roots.Where(go => go && go.activeInHierarchy)
 			.SelectMany(go => go.GetComponentsInChildren<Transform>())
+			.Where(t => !SlidOut(t))
 			.Select(t => t.gameObject).ToArray();
+	}
+
+	// A sliding panel (UIShowHideControl) hides by moving out of the screen, staying active.
+	static bool SlidOut(Transform t)
+	{
+		for (; t != null; t = t.parent) {
+			if (t.GetComponent<UIShowHideControl>() != null) {
+				var p = t.root.InverseTransformPoint(t.position);
+				return Mathf.Abs(p.x) > Screen.width / 2f || Mathf.Abs(p.y) > Screen.height / 2f;
+			}
+		}
+		return false;
 	}
 
 	static string PathOf(Transform t)

@@ -88,7 +88,7 @@ internal abstract class ArcadeModeLevelBase : ArcadeModeLevel {
 		PageSetup ps = pc.PageSetup;
 		
 		// The first game ever lays coins leading to the hole; later games fill the hole's row.
-		if(GameData.Instance.PlayCount == 1) {
+		if(GameData.Instance.PlayCount == 0) {
 			mode.CreateItem(pc.GetPassPosition(), ItemType.SilverCoin);
 			CreateItems(mode, ps, ItemType.SilverCoin, numCols-1);
 		} else {

@@ -44,7 +44,7 @@ public class ItemControl : MonoBehaviour {
 		get { return isEaten; }
 	}
 
-	void Start () {
+	void Awake () {
 		time = 0;
 		baseRot = transform.rotation.eulerAngles;
 		mesh = transform.FindChild ("mesh");

@@ -12,7 +12,9 @@ public class GameScoreLogic {
     }
 
     public void OnPageFlipped(IGameLogic playScene, PageControl pc, bool passed) {
-        playScene.AddScore(ScorePerPage(pc.PageNum));
+        if (passed) {
+            playScene.AddScore(ScorePerPage(pc.PageNum));
+        }
     }
 
     int ScoreForItem(ItemControl ic) {

@@ -24,33 +24,13 @@ public static class CharLayout {
 	static CharListScroll CharList() {
 		var list = Layout.Object("CharList").AddComponent<CharListScroll>();
 		list.transform.localPosition = new Vector3(0, -1, 10);
-		list.backPlayer = PlayerView("BackPlayer", list.transform);
+		list.backPlayer = Layout.PlayerView("BackPlayer", list.transform);
 		list.backPlayer.transform.localPosition = new Vector3(0, 2, 2);
-		list.frontPlayer = PlayerView("FrontPlayer", list.transform);
+		list.frontPlayer = Layout.PlayerView("FrontPlayer", list.transform);
 		list.frontPlayer.transform.localScale = Vector3.one * 1.5f;
 		list.charMaterial = Layout.Material("char");
 		list.shadowMaterial = Layout.Material("char_shadow");
 		list.unownedCharColor = new Color(0.2f, 0.2f, 0.2f, 1);
 		return list;
-	}
-
-	/// <summary>
-	/// A character view: the textured quad under its link and the shadow on the ground.
-	/// </summary>
-	public static PlayerView PlayerView(string name, Transform parent) {
-		var view = Layout.Object(name, parent).AddComponent<PlayerView>();
-		view.characterLink = Layout.Object("CharacterLink", view.transform).transform;
-		view.characterRenderer = Quad("Character", view.characterLink);
-		view.shadow = Layout.Object("Shadow", view.transform).AddComponent<ShadowControl>();
-		view.shadow.shadowRenderer = Quad("ShadowQuad", view.shadow.transform);
-		return view;
-	}
-
-	static Renderer Quad(string name, Transform parent) {
-		var go = Layout.Object(name, parent);
-		go.AddComponent<MeshFilter>();
-		var renderer = go.AddComponent<MeshRenderer>();
-		renderer.sharedMaterial = Layout.Material(name);
-		return renderer;
 	}
 }

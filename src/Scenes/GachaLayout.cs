@@ -12,7 +12,7 @@ public static class GachaLayout {
 		scene.noticePopup = NoticePopup(scene.popupCanvas.transform, scene);
 	}
 
-	static GachaWheel Wheel(Transform parent) {
+	public static GachaWheel Wheel(Transform parent) {
 		var wheel = Layout.Add<GachaWheel>("Wheel", parent, 0, 100, 600, 600);
 		wheel.wheelImage = Layout.Image("WheelImage", wheel.transform, 600, 600).transform;
 		// The first slot sits at the top; the wheel clones it for the other three.
@@ -36,7 +36,7 @@ public static class GachaLayout {
 		for (int i = 0; i < 5; i++) {
 			Layout.Image("Star" + i, popup.starsFx, 40, 40).transform.localPosition = new Vector3(i * 120 - 240, 300, 0);
 		}
-		popup.characterLink = CharLayout.PlayerView("Character", popup.transform);
+		popup.characterLink = Layout.PlayerView("Character", popup.transform);
 		popup.charNameText = Layout.Text("CharName", popup.transform);
 		popup.charDescText = Layout.Text("CharDesc", popup.transform);
 		return popup;

@@ -90,6 +90,23 @@ public static class Layout {
 		return new Material(Shader.Find("Standard")) { name = name };
 	}
 
+	public static MeshRenderer Mesh(string name, Transform parent) {
+		var go = Object(name, parent);
+		go.AddComponent<MeshFilter>();
+		var renderer = go.AddComponent<MeshRenderer>();
+		renderer.sharedMaterial = Material(name);
+		return renderer;
+	}
+
+	public static PlayerView PlayerView(string name, Transform parent) {
+		var view = Object(name, parent).AddComponent<PlayerView>();
+		view.characterLink = Object("Character", view.transform).transform;
+		view.characterRenderer = Mesh("CharacterMesh", view.characterLink);
+		view.shadow = Mesh("Shadow", view.transform).gameObject.AddComponent<ShadowControl>();
+		view.shadow.shadowRenderer = view.shadow.GetComponent<Renderer>();
+		return view;
+	}
+
 	/// <summary>
 	/// A screen-sized canvas seen by the camera.
 	/// </summary>

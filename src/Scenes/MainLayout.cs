@@ -9,7 +9,7 @@ public static class MainLayout {
 	public static void Build() {
 		var scene = Layout.Scene<MainScene>(MainScene.sceneName);
 		var tr = scene.mainCanvas.transform;
-		scene.playerView = CharLayout.PlayerView("Player", null);
+		scene.playerView = Layout.PlayerView("Player", null);
 		scene.versionText = Layout.Text("VersionText", tr);
 
 		Layout.Button("EasyBtn", tr, scene.OnStartGameEasyBtn, "Main/Easy");
@@ -46,7 +46,7 @@ public static class MainLayout {
 		var popup = Layout.Image("DailyBonusPopup", parent, 720, 1280).gameObject.AddComponent<DailyBonusPopup>();
 		var tr = popup.transform;
 		Layout.Text("Title", tr, "", "DailyBonus/Title");
-		popup.wheel = Wheel(tr);
+		popup.wheel = GachaLayout.Wheel(tr);
 		popup.coinImages = new Sprite[4];
 		for (int i = 0; i < popup.coinImages.Length; i++) {
 			popup.coinImages[i] = Layout.Sprite("bonus_coin" + (i + 1));
@@ -56,21 +56,6 @@ public static class MainLayout {
 		// TryShow opens it on the first start of a day.
 		popup.gameObject.SetActive(false);
 		return popup;
-	}
-
-	static GachaWheel Wheel(Transform parent) {
-		var wheel = Layout.Add<GachaWheel>("Wheel", parent, 0, 100, 600, 600);
-		wheel.wheelImage = Layout.Image("WheelImage", wheel.transform, 600, 600).transform;
-		// The first slot sits at the top; the wheel clones it for the other three.
-		var item = Layout.Add<GachaItemUI>("Item", wheel.wheelImage, 0, 200, 150, 150);
-		item.texImage = Layout.Add<RawImage>("Texture", item.transform);
-		item.spriteImage = Layout.Image("Sprite", item.transform);
-		item.text = Layout.Text("Text", item.transform);
-		wheel.item1 = item;
-		wheel.arrow = Layout.Image("Arrow", wheel.transform, 60, 100).gameObject.AddComponent<WheelArrow>();
-		wheel.arrow.transform.localPosition = new Vector3(0, 320, 0);
-		wheel.questionTexture = Layout.Texture("question");
-		return wheel;
 	}
 
 	/// <summary>

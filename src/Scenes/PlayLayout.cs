@@ -21,7 +21,7 @@ public static class PlayLayout {
 		var bgCam = Layout.Camera("BackgroundCamera", "Untagged");
 		bgCam.transform.position = new Vector3(0, -100, -10);
 		bgCam.orthographicSize = 5;
-		scene.backgroundMesh = Mesh("Background", null);
+		scene.backgroundMesh = Layout.Mesh("Background", null);
 		scene.backgroundMesh.transform.position = new Vector3(0, -100, 0);
 		scene.backgroundMesh.gameObject.AddComponent<ScaleObjectToScreenSize>().refCamera = bgCam;
 		scene.backgroundMaterials = new[] { Layout.Material("bg_easy"), Layout.Material("bg_normal"), Layout.Material("bg_hard") };
@@ -30,27 +30,10 @@ public static class PlayLayout {
 		scene.gameOverScene = GameOver(scene, bgCam);
 	}
 
-	static MeshRenderer Mesh(string name, Transform parent) {
-		var go = Layout.Object(name, parent);
-		go.AddComponent<MeshFilter>();
-		var renderer = go.AddComponent<MeshRenderer>();
-		renderer.sharedMaterial = Layout.Material(name);
-		return renderer;
-	}
-
 	static GameObject Fx(string name, Transform parent) {
-		var go = Mesh(name, parent).gameObject;
+		var go = Layout.Mesh(name, parent).gameObject;
 		go.SetActive(false);
 		return go;
-	}
-
-	static PlayerView CharacterView(string name, Transform parent) {
-		var view = Layout.Object(name, parent).AddComponent<PlayerView>();
-		view.characterLink = Layout.Object("Character", view.transform).transform;
-		view.characterRenderer = Mesh("CharacterMesh", view.characterLink);
-		view.shadow = Mesh("Shadow", view.transform).gameObject.AddComponent<ShadowControl>();
-		view.shadow.shadowRenderer = view.shadow.GetComponent<Renderer>();
-		return view;
 	}
 
 	static PlaySceneControl PlayControl(PlayScene scene, Transform prefabs) {
@@ -66,8 +49,8 @@ public static class PlayLayout {
 		// The flipped page lies on the ground: it turns about the page's far edge.
 		builder.pagesLink = Layout.Object("Pages", control.playGround.transform).transform;
 		builder.pagesLink.localPosition = new Vector3(0, 0, 5);
-		builder.page1Prefab = Mesh("PageFront", prefabs).gameObject;
-		builder.page2Prefab = Mesh("PageBack", prefabs).gameObject;
+		builder.page1Prefab = Layout.Mesh("PageFront", prefabs).gameObject;
+		builder.page2Prefab = Layout.Mesh("PageBack", prefabs).gameObject;
 		builder.gridPatternTex = Layout.Texture("grid_pattern");
 
 		var canvas = scene.mainCanvas.transform;
@@ -92,31 +75,31 @@ public static class PlayLayout {
 			item.itemType = type;
 			// Coins spin; power-ups bob up and down.
 			item.rotationMotion = type < ItemType.ItemIdStart;
-			Mesh("mesh", item.transform);
+			Layout.Mesh("mesh", item.transform);
 			ground.itemFactory.itemPrefabs[i] = item.gameObject;
 		}
 
 		ground.positionMarks = Layout.Object("PlayerPositionMarks", t).AddComponent<PlayerPositionMarks>();
-		ground.positionMarks.prefab = Mesh("PositionMark", prefabs).gameObject;
+		ground.positionMarks.prefab = Layout.Mesh("PositionMark", prefabs).gameObject;
 		ground.positionMarks.highlightTexture = Layout.Texture("position_highlight");
 
 		var page = Layout.Object("GroundPage", t).AddComponent<GroundPage>();
-		page.groundRenderer1 = Mesh("Ground1", page.transform);
-		page.groundRenderer2 = Mesh("Ground2", page.transform);
+		page.groundRenderer1 = Layout.Mesh("Ground1", page.transform);
+		page.groundRenderer2 = Layout.Mesh("Ground2", page.transform);
 		page.groundRenderer2.sharedMaterial.mainTexture = Layout.Texture("check_pattern");
-		page.holeMark = Mesh("HoleMark", page.transform).transform;
+		page.holeMark = Layout.Mesh("HoleMark", page.transform).transform;
 
 		var hole = Layout.Object("TearedHole", t).AddComponent<TearedHole>();
 		hole.material = Layout.Material("teared_hole");
-		hole.leftMesh = Mesh("Left", hole.transform);
-		hole.rightMesh = Mesh("Right", hole.transform);
-		hole.backMesh = Mesh("Back", hole.transform);
-		hole.frontMesh = Mesh("Front", hole.transform);
-		hole.holeMesh = Mesh("Hole", hole.transform);
+		hole.leftMesh = Layout.Mesh("Left", hole.transform);
+		hole.rightMesh = Layout.Mesh("Right", hole.transform);
+		hole.backMesh = Layout.Mesh("Back", hole.transform);
+		hole.frontMesh = Layout.Mesh("Front", hole.transform);
+		hole.holeMesh = Layout.Mesh("Hole", hole.transform);
 		hole.gameObject.SetActive(false);
 		control.holeLink = hole;
 
-		var view = CharacterView("Player", t);
+		var view = Layout.PlayerView("Player", t);
 		control.playerControl = view.gameObject.AddComponent<PlayerControl>();
 		control.playerControl.barrierFx = Fx("BarrierFx", view.transform);
 		control.playerControl.barrierOffFx = Fx("BarrierOffFx", view.transform);
@@ -176,7 +159,7 @@ public static class PlayLayout {
 		var over = Layout.Add<GameOverScene>("GameOver", scene.mainCanvas.transform, 0, 0, Screen.width, Screen.height);
 		over.backgroundCam = bgCam;
 		// The results character stands before the background camera's raised place.
-		over.characterLink = CharacterView("ResultCharacter", null);
+		over.characterLink = Layout.PlayerView("ResultCharacter", null);
 		over.characterLink.transform.position = new Vector3(0, -90, -5);
 		over.uiGroup = Layout.Add<UIShowHideGroup>("ResultUI", over.transform, 0, 0, Screen.width, Screen.height);
 		over.uiGroup.manualMode = true;

@@ -17,6 +17,7 @@ public class AdsHelper {
 	static bool adsShowing = false;
 	static Result result;
 	static Action<Result> pendingAction = null;
+	static bool audioEnabledBeforeAds = true;
 
 	static HZIncentivizedAd.AdDisplayListener listener = null;
 
@@ -46,12 +47,13 @@ public class AdsHelper {
 				result = Result.Failed;
 				Debug.Log("@dev : listener 5");
 			}
-			// Game audio is muted while the ad plays its own sound.
+			// Game audio is muted while the ad plays its own sound, then set back as it was.
 			if (state.Equals("audio_starting")) {
+				audioEnabledBeforeAds = AudioFx.Instance.AudioEnabled;
 				AudioFx.Instance.AudioEnabled = false;
 			}
 			if (state.Equals("audio_finished")) {
-				AudioFx.Instance.AudioEnabled = true;
+				AudioFx.Instance.AudioEnabled = audioEnabledBeforeAds;
 			}
 			if (state.Equals("incentivized_result_complete")) {
 				result = Result.Finished;

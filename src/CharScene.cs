@@ -21,8 +21,8 @@ public class CharScene : SceneScript, AdsButtonContext {
 	public Button restorePurchasesBtn;
 
 	/// <summary>
-	/// Static so it survives the scene load. Load(prevScene) sets it to empty; Load(prevScene,
-	/// bool) leaves the earlier value.
+	/// Static so it survives the scene load. Only Load(prevScene, backScene) sets a back scene;
+	/// the other loads clear it.
 	/// </summary>
 	static string backSceneName = null;
 
@@ -36,6 +36,7 @@ public class CharScene : SceneScript, AdsButtonContext {
 	}
 
 	public static void Load(SceneScript prevScene, bool _show_manga ) {
+		backSceneName = string.Empty;
 		LoadingScene.LoadLevel(prevScene.popupCanvas, sceneName, _show_manga );
 	}
 

@@ -229,7 +229,7 @@ class GameCenterAchievements
         switch (entry.valueType)
         {
             case ValueType.Score :
-                return result.Score >= entry.goal;
+                return result.gameMode == entry.gameMode && result.Score >= entry.goal;
             default :
                 return false;
         }

@@ -151,6 +151,7 @@ public class JobTests : GameTest, IDisposable
 		var main = Find<MainScene>();
 		Assert.Equal(CurrentBundleVersion.version, main.versionText.text);
 		Assert.Equal("char001", main.playerView.GetCharacterTexture().name);
+		Assert.True(main.playerView.JumpLoopHeight > 0 && main.playerView.characterLink.localPosition.y > 0);
 		Assert.True(Heyzap.HZBannerAd.shown);
 		Assert.Equal("bgm_title", AudioFx.Instance.bgmControl.GetComponent<AudioSource>().lastPlayed.name);
 		Assert.True(main.dailyBonus.gameObject.activeSelf);

@@ -1,12 +1,11 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): a local store where every purchase fails as unpaid unless a test turns on PayForTesting.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum ProductType { Consumable }
+    public enum PurchaseProcessingResult { Complete }
     public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
     public enum InitializationFailureReason { NoProductsAvailable }
 
@@ -28,11 +27,7 @@ namespace UnityEngine.Purchasing
     {
     }
 
-    public interface IStoreConfiguration
-    {
-    }
-
-    public interface IGooglePlayConfiguration : IStoreConfiguration
+    public interface IGooglePlayConfiguration
     {
         void SetPublicKey(string key);
     }
@@ -40,8 +35,7 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; }
-        public ProductType type { get; }
-        public ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+        public ProductDefinition(string id) { this.id = id; }
     }
 
     public class ProductMetadata
@@ -89,11 +83,11 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
 
-        public T Configure<T>() where T : IStoreConfiguration { return (T)(object)this; }
+        public T Configure<T>() { return (T)(object)this; }
 
         void IGooglePlayConfiguration.SetPublicKey(string key) { publicKey = key; }
     }

@@ -37,7 +37,6 @@ namespace Spine
 	public class Skeleton
 	{
 		public readonly List<Bone> bones = new List<Bone>();
-		public Color color = Color.white;
 
 		public Bone FindBone(string boneName)
 		{
@@ -46,7 +45,6 @@ namespace Spine
 
 		public void SetColor(Color c)
 		{
-			color = c;
 		}
 	}
 }

@@ -68,8 +68,7 @@ public class iTween : MonoBehaviour
 
 	Vector3 Target(string key, Vector3 current)
 	{
-		Vector3 v = args.ContainsKey(key) ? (Vector3)args[key] : current;
-		return new Vector3(Get("x", v.x), Get("y", v.y), Get("z", v.z));
+		return args.ContainsKey(key) ? (Vector3)args[key] : current;
 	}
 
 	static float Near(float from, float to)
@@ -112,7 +111,6 @@ public class iTween : MonoBehaviour
 				break;
 			fromColor = material.color;
 			toColor = args.ContainsKey("color") ? (Color)args["color"] : fromColor;
-			toColor.a = Get("alpha", Get("a", toColor.a));
 			break;
 		}
 	}
@@ -120,10 +118,6 @@ public class iTween : MonoBehaviour
 	float Ease(float t)
 	{
 		string name = args.ContainsKey("easetype") ? args["easetype"].ToString() : "easeOutExpo";
-		if (name == "linear")
-			return t;
-		if (name.StartsWith("easeInOut"))
-			return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
 		if (name.StartsWith("easeIn"))
 			return t * t;
 		return 1f - (1f - t) * (1f - t);

@@ -40,30 +40,20 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		[SerializeField] protected int m_Width, m_Height;
-
-		public int width => m_Width;
-		public int height => m_Height;
 	}
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public class Sprite : Object
 	{
-		[SerializeField] Texture2D m_Texture;
-		[SerializeField] Rect m_Rect;
-
 		Sprite() { }
 
-		public Texture2D texture => m_Texture;
-		public Rect rect => m_Rect;
-
-		// The pivot only places the sprite when drawn, so it is not kept.
+		// Nothing draws the sprite, so only the texture's name is kept.
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-			new Sprite { m_Texture = texture, m_Rect = rect, name = texture != null ? texture.name : "" };
+			new Sprite { name = texture != null ? texture.name : "" };
 	}
 
 	public class Font : Object
@@ -81,7 +71,5 @@ namespace UnityEngine
 		public TextAsset(string text) { m_Text = text; }
 
 		public string text => m_Text;
-		public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(m_Text ?? "");
-		public override string ToString() => text;
 	}
 }

@@ -6,35 +6,27 @@ namespace UnityEngine
 		[SerializeField] AudioClip m_Clip;
 		[SerializeField] float m_Volume = 1;
 		[SerializeField] bool m_Loop;
-		[System.NonSerialized] bool playing;
 
 		public AudioClip clip { get => m_Clip; set => m_Clip = value; }
 		public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
 		public bool loop { get => m_Loop; set => m_Loop = value; }
 
-		// The clip most recently started by Play or PlayOneShot, with its volume.
+		// The clip most recently started by Play or PlayOneShot.
 		[field: System.NonSerialized] public AudioClip lastPlayed { get; private set; }
-		[field: System.NonSerialized] public float lastVolume { get; private set; }
-
-		// Clips have no length here: a played clip stays playing until Stop; a disabled source is silent.
-		public bool isPlaying => playing && isActiveAndEnabled;
 
 		// A disabled source plays nothing, as in the engine.
 		public void Play()
 		{
 			if (!isActiveAndEnabled || m_Clip == null) return;
-			playing = true;
 			lastPlayed = m_Clip;
-			lastVolume = m_Volume;
 		}
 
-		public void Stop() { playing = false; }
+		public void Stop() { }
 
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1)
 		{
 			if (!isActiveAndEnabled || clip == null) return;
 			lastPlayed = clip;
-			lastVolume = m_Volume * volumeScale;
 		}
 	}
 }

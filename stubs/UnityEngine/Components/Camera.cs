@@ -17,8 +17,6 @@ namespace UnityEngine
 
 		public bool orthographic { get => m_Orthographic; set => m_Orthographic = value; }
 		public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
-		public float fieldOfView { get => m_FieldOfView; set => m_FieldOfView = value; }
-		public float nearClipPlane { get => m_NearClipPlane; set => m_NearClipPlane = value; }
 
 		public int pixelWidth => Screen.width;
 		public int pixelHeight => Screen.height;

@@ -32,7 +32,6 @@ namespace UnityEngine
 				}
 				return m_Material;
 			}
-			set { m_Material = value; ownsMaterial = true; }
 		}
 	}
 
@@ -47,5 +46,5 @@ namespace UnityEngine
 
 namespace UnityEngine.Rendering
 {
-	public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+	public enum ShadowCastingMode { Off, On }
 }

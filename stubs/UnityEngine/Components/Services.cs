@@ -1,10 +1,10 @@
 // Stand-in for the Unity engine: the social platform and analytics namespaces, which the game only imports.
 namespace UnityEngine.SocialPlatforms
 {
-	public enum UserScope { Global, FriendsOnly }
+	public enum UserScope { }
 }
 
 namespace UnityEngine.Analytics
 {
-	public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled }
+	public enum AnalyticsResult { }
 }

@@ -14,15 +14,11 @@ namespace UnityEngine
 		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319
-	}
+	public enum KeyCode { Escape = 27 }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
+	public enum LogType { Error, Log, Exception }
 
 	public static class Application
 	{
@@ -98,7 +94,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString(), LogType.Log); }
 		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogWarning(object message) { Write("Warning: " + message, LogType.Warning); }
 		public static void LogError(object message) { Write("Error: " + message, LogType.Error); }
 		public static void LogException(Exception exception) { Write("Exception: " + exception, LogType.Exception); }
 

@@ -19,8 +19,6 @@ namespace UnityEngine
 		internal virtual string GetName() { return m_Name; }
 		internal virtual void SetName(string value) { m_Name = value; }
 
-		public int GetInstanceID() { return id; }
-
 		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
 		public static bool operator ==(Object a, Object b)
 		{
@@ -57,14 +55,12 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, true, false, default, default); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, true); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays, false, default, default); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, true, true, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, true, true, position, rotation); }
+		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays); }
 
 		// Cloning as the engine does: a whole hierarchy, serialized fields copied, inner references remapped.
-		static Object Clone(Object original, Transform parent, bool worldStays, bool place, Vector3 position, Quaternion rotation)
+		static Object Clone(Object original, Transform parent, bool worldStays)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -82,10 +78,6 @@ namespace UnityEngine
 						if (c is Behaviour b) ((Behaviour)pair.Value).m_Enabled = b.m_Enabled;
 					}
 				if (parent != null) root.transform.SetParent(parent, worldStays);
-				if (place) {
-					root.transform.position = position;
-					root.transform.rotation = rotation;
-				}
 				return (Object)map[original];
 			}
 			finally {

@@ -67,7 +67,7 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		// Each key keeps its kind ("int", "float" or "string") and its value as text.
+		// Each key keeps its kind ("int" or "string") and its value as text.
 		static Dictionary<string, string[]> prefs;
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.json"); } }
@@ -91,17 +91,9 @@ namespace UnityEngine
 			string v = Get(key, "int");
 			return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
 		}
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			string v = Get(key, "float");
-			return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
-		}
 		public static string GetString(string key, string defaultValue = "") { return Get(key, "string") ?? defaultValue; }
 		public static void SetInt(string key, int value) { Set(key, "int", value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, "string", value); }
-		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { Prefs.Remove(key); }
 		public static void DeleteAll()
 		{
 			Prefs.Clear();

@@ -282,7 +282,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = mb, root = routine, methodName = methodName };
+			var co = new Coroutine { owner = mb, methodName = methodName };
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Step(co);

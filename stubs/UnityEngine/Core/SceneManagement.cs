@@ -1,17 +1,15 @@
 // Stand-in for the Unity engine: scene loading by name from the scenes the host registered.
-using System.Collections.Generic;
 using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	public struct Scene
 	{
 		public string name { get; internal set; }
 		public int buildIndex { get; internal set; }
 		public string path { get { return name == null ? null : "Assets/Scenes/" + name + ".unity"; } }
-		public bool isLoaded { get { return name != null && name == SceneManager.active.name; } }
 		public bool IsValid() { return name != null; }
 	}
 

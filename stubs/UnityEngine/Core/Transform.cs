@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: Transform and RectTransform (placement and hierarchy; no layout engine).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform m_Parent;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -14,7 +13,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get; set; }
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		public Vector3 position
 		{
@@ -26,11 +24,7 @@ namespace UnityEngine
 			get { return m_Parent == null ? localRotation : m_Parent.rotation * localRotation; }
 			set { localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -74,7 +68,6 @@ namespace UnityEngine
 		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		// A child by name, or a descendant by a path such as "Panel/Button" (inactive ones too).
 		public Transform Find(string n)
@@ -88,14 +81,12 @@ namespace UnityEngine
 		}
 		public Transform FindChild(string n) { return Find(n); }
 
-		public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.children.IndexOf(this); }
 		public void SetSiblingIndex(int index)
 		{
 			if (m_Parent == null) return;
 			m_Parent.children.Remove(this);
 			m_Parent.children.Insert(Mathf.Clamp(index, 0, m_Parent.children.Count), this);
 		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		internal virtual void CopyFrom(Transform src)
@@ -113,12 +104,6 @@ namespace UnityEngine
 		public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
 		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
 		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchoredPosition
-		{
-			get { return new Vector2(localPosition.x, localPosition.y); }
-			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-		}
 
 		// The size is sizeDelta plus the anchors' share of the parent's rect.
 		public Rect rect
@@ -129,7 +114,7 @@ namespace UnityEngine
 					Rect pr = p.rect;
 					size = new Vector2(size.x + (anchorMax.x - anchorMin.x) * pr.width, size.y + (anchorMax.y - anchorMin.y) * pr.height);
 				}
-				return new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
+				return new Rect(0, 0, size.x, size.y);
 			}
 		}
 
@@ -140,7 +125,6 @@ namespace UnityEngine
 				sizeDelta = r.sizeDelta;
 				anchorMin = r.anchorMin;
 				anchorMax = r.anchorMax;
-				pivot = r.pivot;
 			}
 		}
 	}

@@ -7,8 +7,6 @@ namespace UnityEngine.EventSystems
 {
 	public abstract class UIBehaviour : MonoBehaviour
 	{
-		protected virtual void OnEnable() { }
-		protected virtual void OnDisable() { }
 		protected virtual void OnRectTransformDimensionsChange() { }
 
 		public virtual bool IsActive() => isActiveAndEnabled;
@@ -23,8 +21,8 @@ namespace UnityEngine.EventSystems
 
 		public int pixelDragThreshold { get => m_DragThreshold; set => m_DragThreshold = value; }
 
-		protected override void OnEnable() { base.OnEnable(); current = this; }
-		protected override void OnDisable() { if (current == this) current = null; base.OnDisable(); }
+		void OnEnable() { current = this; }
+		void OnDisable() { if (current == this) current = null; }
 	}
 
 	public class BaseEventData
@@ -42,23 +40,12 @@ namespace UnityEngine.EventSystems
 		public Vector2 pressPosition { get; set; }
 	}
 
-	public interface IEventSystemHandler { }
-	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+	public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
 
-	public enum EventTriggerType
-	{
-		PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected,
-		Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel
-	}
+	public enum EventTriggerType { PointerDown, PointerUp, PointerClick, Drag, BeginDrag, EndDrag }
 
 	// Calls the callbacks of its entries whose eventID matches the event received.
-	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler,
-		IBeginDragHandler, IDragHandler, IEndDragHandler
+	public class EventTrigger : MonoBehaviour, IPointerClickHandler
 	{
 		[Serializable]
 		public class TriggerEvent : UnityEvent<BaseEventData> { }

@@ -13,7 +13,6 @@ namespace UnityEngine.Events
 	{
 		internal readonly List<Delegate> listeners = new List<Delegate>();
 
-		public void RemoveAllListeners() { listeners.Clear(); }
 		protected void AddDelegate(Delegate call) { listeners.Add(call); }
 		protected void RemoveDelegate(Delegate call) { listeners.Remove(call); }
 		protected Delegate[] Listeners { get { return listeners.ToArray(); } }

@@ -7,8 +7,6 @@ namespace UnityEngine
 
 		public static void InitState(int seed) { rng = new System.Random(seed); }
 
-		public static float value => (float)rng.NextDouble();
-
 		// max is left out; when max < min the result lies in (max, min]
 		public static int Range(int min, int max) =>
 			max > min ? rng.Next(min, max) : min == max ? min : min - rng.Next(0, min - max);

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public enum RenderMode { ScreenSpaceCamera = 1 }
 
 	public class Canvas : Behaviour
 	{
@@ -36,8 +36,8 @@ namespace UnityEngine.UI
 {
 	public class CanvasScaler : UIBehaviour
 	{
-		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-		public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
+		public enum ScaleMode { ScaleWithScreenSize = 1 }
+		public enum ScreenMatchMode { }
 
 		[SerializeField] ScaleMode m_UiScaleMode;
 		[SerializeField] Vector2 m_ReferenceResolution = new Vector2(800, 600);

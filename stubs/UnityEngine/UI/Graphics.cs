@@ -1,46 +1,33 @@
 // Stand-in for the Unity engine: UI graphics (Graphic, Text, Image, RawImage, Shadow, VertexHelper); they draw nothing.
-using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum HorizontalWrapMode { Wrap, Overflow }
-	public enum VerticalWrapMode { Truncate, Overflow }
+	public enum TextAnchor { UpperLeft, MiddleCenter = 4 }
+	public enum HorizontalWrapMode { Overflow = 1 }
+	public enum VerticalWrapMode { Overflow = 1 }
 }
 
 namespace UnityEngine.UI
 {
-	// The mesh a graphic would draw.
+	// The mesh a graphic would draw; nothing is drawn, so it holds nothing.
 	public class VertexHelper
 	{
-		readonly List<Vector3> positions = new List<Vector3>();
-
-		public int currentVertCount => positions.Count;
-
-		public void Clear() { positions.Clear(); }
+		public void Clear() { }
 	}
 
 	[RequireComponent(typeof(RectTransform))]
 	public abstract class Graphic : UIBehaviour
 	{
 		[SerializeField] Color m_Color = Color.white;
-		[SerializeField] bool m_RaycastTarget = true;
-		[SerializeField] Material m_Material;
 
 		public virtual Color color { get => m_Color; set => m_Color = value; }
-		public virtual bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
-		public virtual Material material { get => m_Material; set => m_Material = value; }
 
 		// Nothing is drawn, so a graphic's mesh stays empty unless a subclass fills it.
 		protected virtual void OnPopulateMesh(VertexHelper vh) { vh.Clear(); }
 	}
 
-	public abstract class MaskableGraphic : Graphic
-	{
-	}
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		[SerializeField] string m_Text = "";
 		[SerializeField] Font m_Font;
@@ -57,14 +44,14 @@ namespace UnityEngine.UI
 		public VerticalWrapMode verticalOverflow { get => m_VerticalOverflow; set => m_VerticalOverflow = value; }
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		[SerializeField] Sprite m_Sprite;
 
 		public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
 	}
 
-	public class RawImage : MaskableGraphic
+	public class RawImage : Graphic
 	{
 		[SerializeField] Texture m_Texture;
 
@@ -73,10 +60,8 @@ namespace UnityEngine.UI
 
 	public class Shadow : UIBehaviour
 	{
-		[SerializeField] Color m_EffectColor = new Color(0, 0, 0, 0.5f);
 		[SerializeField] Vector2 m_EffectDistance = new Vector2(1, -1);
 
-		public Color effectColor { get => m_EffectColor; set => m_EffectColor = value; }
 		public Vector2 effectDistance { get => m_EffectDistance; set => m_EffectDistance = value; }
 	}
 }

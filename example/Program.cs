@@ -43,8 +43,8 @@ static class Program
 	{
 		switch (args[0]) {
 		case "show": Show(); break;
-		case "click": Click(string.Join(" ", args.Skip(1))); Wait(FrameTime); break;
-		case "key": EngineHost.PressKey(KeyCode.Escape); Wait(FrameTime); break;
+		case "click": Click(string.Join(" ", args.Skip(1))); Wait(2 * FrameTime); break;
+		case "key": EngineHost.PressKey(KeyCode.Escape); Wait(2 * FrameTime); break;
 		case "tap": Tap(new Vector2(float.Parse(args[1]), float.Parse(args[2]))); break;
 		case "tapcell": TapCell(int.Parse(args[1]), int.Parse(args[2])); break;
 		case "drag": Drag(float.Parse(args[1])); break;

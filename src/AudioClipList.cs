@@ -11,10 +11,10 @@ public class AudioClipList {
 	int next;
 
 	/// <summary>
-	/// Plays the next clip as a one-shot; nothing plays while the source is disabled.
+	/// Plays the next clip as a one-shot.
 	/// </summary>
 	public void PlayBy(AudioSource source) {
-		if (clips == null || clips.Length == 0 || !source.enabled)
+		if (clips == null || clips.Length == 0)
 			return;
 		next %= clips.Length;
 		source.PlayOneShot (clips [next]);

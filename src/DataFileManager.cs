@@ -24,22 +24,14 @@ public class DataFileManager
 	}
 
 	/// <summary>
-	/// The text written under name, or null when there is none or it can't be read.
+	/// The text written under name, or null when there is none.
 	/// </summary>
 	public string ReadFile(string name)
 	{
 		string path = PathOf(name);
 		if (!File.Exists(path))
 			return null;
-		try
-		{
-			return helper.ReadFile(path);
-		}
-		catch (System.Exception e)
-		{
-			Debug.Log("DataFileManager: can't read " + name + ": " + e.Message);
-			return null;
-		}
+		return helper.ReadFile(path);
 	}
 
 	public void WriteFile(string name, string text)

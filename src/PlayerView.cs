@@ -190,10 +190,6 @@ public class PlayerView : MonoBehaviour
             Spine.TrackEntry entry = charAnimation.state.SetAnimation(0, "jump", true);
             entry.TimeScale = speed;
         }
-        else
-        {
-            JumpLoopHeight = 0.5f;
-        }
 	}
 
 

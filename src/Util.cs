@@ -12,11 +12,10 @@ public static class Util
 	}
 
 	/// <summary>
-	/// Seconds as "m:ss", e.g. 75 gives "1:15". Negative times show as "0:00".
+	/// Seconds as "m:ss", e.g. 75 gives "1:15".
 	/// </summary>
 	public static string TimeToString(int seconds)
 	{
-		seconds = Mathf.Max(0, seconds);
 		return string.Format("{0}:{1:00}", seconds / 60, seconds % 60);
 	}
 }

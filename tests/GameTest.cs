@@ -62,10 +62,12 @@ public abstract class GameTest
 			}
 	}
 
-	/// <summary>A restart of the game: the objects and singletons go, the player prefs stay.</summary>
+	/// <summary>A quit and a new start of the game: the objects and singletons go, the player prefs are read from their file.</summary>
 	protected static void Restart()
 	{
+		Application.Quit();
 		EngineHost.Reset();
+		typeof(PlayerPrefs).GetField("prefs", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		ClearSingletons();
 		BuildSettings.Register();
 	}

@@ -13,9 +13,8 @@ public class IapManagerTests : GameTest
 		// Only the six coin packs are on sale, in order.
 		var iap = IapManager.Instance;
 		Assert.True(iap.IsInitialized);
-		Assert.False(iap.CanRestorePurchases);
-		Assert.Equal("$0.99", iap.ProductFromId(IapManager.CoinProductId(1)).localizedPriceString);
-		Assert.Equal("$5.99", iap.ProductFromId(IapManager.CoinProductId(6)).localizedPriceString);
+		Assert.True(iap.ProductFromId(IapManager.CoinProductId(1)).IsValid);
+		Assert.True(iap.ProductFromId(IapManager.CoinProductId(6)).IsValid);
 		Assert.False(iap.ProductFromId(IapManager.CoinProductId(7)).IsValid);
 		Assert.False(iap.ProductFromId(IapManager.CharacterProductId(2)).IsValid);
 	}

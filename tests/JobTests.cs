@@ -151,7 +151,6 @@ public class JobTests : GameTest, IDisposable
 		var main = Find<MainScene>();
 		Assert.Equal(CurrentBundleVersion.version, main.versionText.text);
 		Assert.Equal("char001", main.playerView.GetCharacterTexture().name);
-		Assert.True(main.playerView.JumpLoopHeight > 0 && main.playerView.characterLink.localPosition.y > 0);
 		Assert.True(Heyzap.HZBannerAd.shown);
 		Assert.Equal("bgm_title", AudioFx.Instance.bgmControl.GetComponent<AudioSource>().lastPlayed.name);
 		Assert.True(main.dailyBonus.gameObject.activeSelf);
@@ -457,11 +456,18 @@ public class JobTests : GameTest, IDisposable
 		Assert.Equal(GameData.Instance.lastGameResult.Result.Score, GooglePlayGames.PlayGamesPlatform.Scores[board]);
 		Click("LeaderboardBtn");
 		Assert.Contains("Leaderboards: " + board, log);
+		// Each mode has its own board.
+		GameCenter.Instance.OnGameOver(new GameResult { gameMode = GameMode.HardMode, Score = 4000 });
+		Assert.Equal(4000, GooglePlayGames.PlayGamesPlatform.Scores[GameCenterIds.Name(GameCenterId.leaderboard_best_score_hard)]);
+		// Completed achievements are not reported again after a quit and a new start, which logs in by itself.
+		GooglePlayGames.PlayGamesPlatform.Progress.Clear();
 		Restart();
 		GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
 		Load("Main");
 		Frames(0.5f);
 		Assert.True(GameCenter.Instance.IsConnected);
+		GameData.Instance.SetHasCharacter(6, true);
+		Assert.DoesNotContain(achievement, GooglePlayGames.PlayGamesPlatform.Progress.Keys);
 		Click("GameCenterBtn");
 		Frames(0.5f);
 		Click("AchievementsBtn");
@@ -469,6 +475,8 @@ public class JobTests : GameTest, IDisposable
 		Click("LogoutBtn");
 		Assert.False(GameCenter.Instance.IsConnected);
 		Assert.False(GameData.Instance.AutoLoginFlag);
+		GameCenter.Instance.OnGameOver(new GameResult { gameMode = GameMode.EasyMode, Score = 99999 });
+		Assert.NotEqual(99999, GooglePlayGames.PlayGamesPlatform.Scores[board]);
 	}
 
 	[Fact]
@@ -493,10 +501,10 @@ public class JobTests : GameTest, IDisposable
 		Click("ShareBtn");
 		Frames(1);
 		int best = GameData.Instance.lastGameResult.BestScore;
-		Assert.Contains("You scored " + best + " points! Share your score?", Texts());
+		Assert.Contains("Your best score is " + best + " points! Share your score?", Texts());
 		var popup = Find<ShareScorePopup>();
 		ClickOn(popup.shareBtn);
-		Assert.Contains(log, l => l.StartsWith("Android: com.ixretix.social.SocialShareHelper.shareUrl(I scored " + best + " points!"));
+		Assert.Contains(log, l => l.StartsWith("Android: com.ixretix.social.SocialShareHelper.shareUrl(My best score is " + best + " points!"));
 		Frames(1.5f);
 		Assert.False(popup.gameObject.activeSelf);
 	}
@@ -522,7 +530,6 @@ public class JobTests : GameTest, IDisposable
 		Click(WaitContinue(control).exitBtn.name);
 		int coins = Coins, best = GameData.Instance.BestScore(GameMode.EasyMode);
 		Assert.True(best > 0 && coins > 100);
-		Application.Quit();
 		Restart();
 		Load("Main");
 		Frames(0.5f);

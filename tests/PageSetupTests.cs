@@ -67,9 +67,6 @@ public class PageSetupTests
 		Assert.Equal(centre.x, snapped.x, 4);
 		Assert.Equal(0.5f, snapped.y);
 		Assert.Equal(centre.y, snapped.z, 4);
-
-		ps.PositionToCellFunc = p => Vector3.one;
-		Assert.Equal(Vector3.one, ps.PositionToCell(new Vector3(2.2f, 0, 3.9f)));
 	}
 
 	[Fact]

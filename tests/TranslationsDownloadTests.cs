@@ -104,7 +104,7 @@ public class TranslationsDownloadTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void ABrokenDownloadOrFileLeavesWhatWasGood()
+	public void ABrokenDownloadLeavesWhatWasGood()
 	{
 		DataFileManager.Instance.WriteFile(CacheName, Json("Cached"));
 		body = "{ \"translations\": [ [";
@@ -112,16 +112,5 @@ public class TranslationsDownloadTests : GameTest, IDisposable
 		Assert.NotEqual("", tr.loadingError);
 		Assert.Equal("Test/Hello", tr.GetTextValue("Test/Hello"));
 		Assert.Equal(Json("Cached"), DataFileManager.Instance.ReadFile(CacheName));
-
-		// A file that can't be decrypted is no file: the load goes to the server.
-		File.WriteAllText(CachePath, "not encrypted at all");
-		Assert.Null(DataFileManager.Instance.ReadFile(CacheName));
-		Restart();
-		body = Json("Fresh");
-		tr = Translations.Instance;
-		tr.LoadData(Lang, url, false);
-		FramesUntil(() => !tr.isLoading);
-		Assert.Equal("Fresh", tr.GetTextValue("Test/Hello"));
-		Assert.Equal(body, DataFileManager.Instance.ReadFile(CacheName));
 	}
 }

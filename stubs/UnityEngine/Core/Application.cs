@@ -51,9 +51,10 @@ namespace UnityEngine
 
 		public static void OpenURL(string url) { EngineHost.onOpenURL?.Invoke(url); }
 
-		// The engine writes the player prefs when the application quits.
+		// The engine disables and destroys its objects, then writes the player prefs, when the application quits.
 		public static void Quit()
 		{
+			Runtime.DestroyAll(go => true);
 			PlayerPrefs.Save();
 			EngineHost.onQuit?.Invoke();
 		}

@@ -38,7 +38,7 @@ public class AchievementsScene : SceneScript
 		AnalyticsUtil.OnStartScene("Achievements");
 
 		// Starts on the tab for the last played game mode.
-		int idx = Mathf.Clamp((int)GameData.Instance.lastGameResult.Result.gameMode, 0, tabView.NumTabs);
+		int idx = Mathf.Clamp((int)GameData.Instance.lastGameResult.Result.gameMode, 0, tabView.NumTabs - 1);
 		tabView.onValueChanged += OnTabChanged;
 		tabView.SetValue(idx);
 		// Called directly because a toggle that is already on raises no event; the currentTab

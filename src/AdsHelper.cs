@@ -25,18 +25,18 @@ public class AdsHelper {
 		HZIncentivizedAd.Fetch();
 
 		listener = delegate (string state, string tag) {
-			// Every listener event clears the showing flag and defaults to Finished. Only the
-			// failure states below overwrite that with Failed.
-			adsShowing = false;
-			result = Result.Finished;
+			// An ad starts as Finished (ShowAds); only the failure states below overwrite that with
+			// Failed. The showing flag is cleared when the ad is hidden or fails.
 			Debug.Log("@dev : listener");
 			if (state.Equals("show")) {
 				Debug.Log("@dev : listener 1");
 			}
 			if (state.Equals("hide")) {
+				adsShowing = false;
 				Debug.Log("@dev : listener 2");
 			}
 			if (state.Equals("failed")) {
+				adsShowing = false;
 				result = Result.Failed;
 				Debug.Log("@dev : listener 3");
 			}
@@ -44,6 +44,7 @@ public class AdsHelper {
 				Debug.Log("@dev : listener 4");
 			}
 			if (state.Equals("fetch_failed")) {
+				adsShowing = false;
 				result = Result.Failed;
 				Debug.Log("@dev : listener 5");
 			}
@@ -86,6 +87,7 @@ public class AdsHelper {
 
 	public static void ShowAds(Action<Result> action) {
 		adsShowing = true;
+		result = Result.Finished;
 		pendingAction = action;
 		HZIncentivizedAd.Show();
 		Debug.Log("@dev : ShowAds()");

@@ -42,9 +42,10 @@ public class AudioFx : MonoBehaviour {
 
 	void OnDestroy(){
 		// Only the live instance clears the static, so a stray copy being destroyed cannot drop
-		// the real one.
+		// the real one; it also sets destroyed, so teardown makes no new instance.
 		if (ReferenceEquals (instance, this)) {
 			instance = null;
+			destroyed = true;
 		}
 	}
 

@@ -18,8 +18,9 @@ public class BackBtnToQuit : MonoBehaviour {
 
 	void OnDestroy()
 	{
-		// Clears the static even when another copy has replaced it.
-		instance = null;
+		// Only the copy the static points to clears it, so a newer copy stays.
+		if (object.ReferenceEquals (instance, this))
+			instance = null;
 	}
 
 	public System.Action onBackBtn;

@@ -159,6 +159,7 @@ public class CharacterInfo {
 				ability += translate("Ability.Shield");
 				break;
 			default:
+				if (ability.Length > 0) ability += "\n";
 				ability += "ItemOnStart:" + itemEffectOnStart;
 				break;
 			}

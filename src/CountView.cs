@@ -23,7 +23,9 @@ public class CountView : MonoBehaviour {
 			int newCount = Mathf.Clamp (value, 0, maxCount);
 			if (curCount != newCount) {
 				curCount = newCount;
-				UpdateView ();
+				// Before Start there are no icons yet; Start shows curCount then.
+				if (infoArr != null)
+					UpdateView ();
 			}
 		}
 	}

@@ -13,6 +13,7 @@ public class DialogUI : MonoBehaviour
 
     CanvasGroup canvasGroup;
     bool visible = false;
+    Coroutine hiding;
 
     [NonSerialized]
     public float openTime = 0.5f;
@@ -33,6 +34,9 @@ public class DialogUI : MonoBehaviour
             return;
 		visible = true;
 		this.onHide = onHide;
+		// A fade-out still running from a close would hide the reopened dialog.
+		if (hiding != null)
+			StopCoroutine (hiding);
 		gameObject.SetActive (true);
 
         system.OnOpenDialog (this);
@@ -54,7 +58,7 @@ public class DialogUI : MonoBehaviour
 		System.Action _onHide = this.onHide;
 		this.onHide = null;
 
-        AniUtil.StartSmoothLerp(this, 0.5f, (t) => {
+        hiding = AniUtil.StartSmoothLerp(this, 0.5f, (t) => {
             OnChangeDialogAlpha (1 - t);
         }, () =>
         {

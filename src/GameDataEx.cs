@@ -27,9 +27,8 @@ class PlayerPrefString
         }
         set
         {
-            // Assigning before the first read compares against the empty default, so setting empty
-            // without reading first never writes.
-            if (val != value)
+            // Compares against the stored value, read first if it has not been yet.
+            if (Value != value)
             {
                 val = value;
                 PlayerPrefs.SetString (keyName, val);

@@ -31,7 +31,7 @@ public class LocalizedSprite : MonoBehaviour {
 		SystemLanguage lang = Translations.Instance.CurrentLanguage;
 
 		Sprite img;
-		string obj_str = "animanga";
+		string obj_str = lang.ToString();
 		img =	Resources.Load(assetFilePath + obj_str , typeof(Sprite)) as Sprite;
 		return img;
 	}

@@ -64,6 +64,8 @@ public class PageBuilder : MonoBehaviour {
 		pagectrl.PageSetup = pageSetup;
 		pagectrl.holePosition = pageSetup.HolePos;
 		pagectrl.mat1 = page1Mat;
+		pagectrl.mat1b = page1bMat;
+		pagectrl.mat1c = page1cMat;
 		pagectrl.mat2 = page2Mat;
 		pagectrl.PageMaterial = pageMaterial;
 		return pagectrl;

@@ -39,6 +39,8 @@ public class PageControl : MonoBehaviour {
 	
 	public Vector2 holePosition;
 	public Material mat1;
+	public Material mat1b;
+	public Material mat1c;
 	public Material mat2;
 
 	private float time = 0f;
@@ -82,6 +84,14 @@ public class PageControl : MonoBehaviour {
 	}
 	
 	void Start () {
+	}
+
+	void OnDestroy () {
+		// The materials are this page's own clones (PageBuilder.CreatePage), so they go with it.
+		Destroy(mat1);
+		Destroy(mat1b);
+		Destroy(mat1c);
+		Destroy(mat2);
 	}
 
 	public void Init() {

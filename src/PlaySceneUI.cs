@@ -125,11 +125,11 @@ public class PlaySceneUI : MonoBehaviour {
 	}
 
 	public void OnPauseBtn() {
+		Analytics.MonoSingleton<Analytics.Flurry>.Instance.LogEvent ("pause game");
 		listener.OnPauseBtn ();
 	}
 
 	public void OnResumeBtn() {
-		Analytics.MonoSingleton<Analytics.Flurry>.Instance.LogEvent ("pause game");
 		listener.OnResumeBtn ();
 	}
 

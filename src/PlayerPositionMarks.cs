@@ -32,9 +32,9 @@ public class PlayerPositionMarks : MonoBehaviour {
 		}
 
 		foreach(var mark in marks) {
-			if(!ReferenceEquals(mark, curHighlightMark)) {
-				// The highlighted mark is skipped so it stays visible even when position marks are
-				// hidden.
+			if(mark != null && !ReferenceEquals(mark, curHighlightMark)) {
+				// Null slots (cells that fail the position check) are skipped, and the highlighted
+				// mark so it stays visible even when position marks are hidden.
 				mark.GetComponent<Renderer>().enabled = pageSetup.ShowPlayerPositions;
 			}
 		}

@@ -22,7 +22,7 @@ public class SceneScript : MonoBehaviour
 		if(popupCanvas == null)
 		{
 				GameObject g = new GameObject();
-				g.name = "PopupCanvas";
+				g.name = "CanvasPopup";
 				g.layer = mainCanvas.gameObject.layer;
 				RectTransform t = g.AddComponent<RectTransform>();
 				t.SetParent(mainCanvas.transform.parent);

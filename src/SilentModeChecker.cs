@@ -32,10 +32,11 @@ public class SilentModeChecker : MonoBehaviour {
 	public int GetRingerMode() {
 		// Makes JNI calls to the current activity's audio service, so it only works on an Android
 		// device.
-		AndroidJavaClass player = new AndroidJavaClass( "com.unity3d.player.UnityPlayer" );
-		AndroidJavaObject activity = player.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject am = activity.Call<AndroidJavaObject>("getSystemService", "audio"); // ex) activity.getSystemService("context");
-		int ringmode = am.Call<int>("getRingerMode"); // ex) am.getRingerMode();
-		return ringmode;
+		using (AndroidJavaClass player = new AndroidJavaClass( "com.unity3d.player.UnityPlayer" ))
+		using (AndroidJavaObject activity = player.GetStatic<AndroidJavaObject>("currentActivity"))
+		using (AndroidJavaObject am = activity.Call<AndroidJavaObject>("getSystemService", "audio")) { // ex) activity.getSystemService("context");
+			int ringmode = am.Call<int>("getRingerMode"); // ex) am.getRingerMode();
+			return ringmode;
+		}
 	}
 }

@@ -213,14 +213,21 @@ public class TranslationsLoader
         WWW www = new WWW(DataUrl);
         yield return www;
         string txt = www.text;
+        string error = www.error;
+        www.Dispose();
         try {
-            if (LoadFromString(txt)) {
+            if (!string.IsNullOrEmpty(error)) {
+                data.loadingError = error;
+            } else if (LoadFromString(txt)) {
                 WriteToFile(txt);
+            } else if (string.IsNullOrEmpty(data.loadingError)) {
+                data.loadingError = "null text!";
             }
         }
         catch (System.Exception e) {
             data.loadingError = e.ToString();
         }
+        data.isLoading = false;
     }
 
     public void WriteToFile(string txt)

@@ -249,6 +249,8 @@ public class JobTests : GameTest, IDisposable
 		Assert.True(control.IsPaused());
 		Click("ResumeBtn");
 		Assert.False(control.IsPaused());
+		// The pause button and the lost focus are logged as pauses, the resume is not.
+		Assert.Equal(2, log.Count(l => l == "Flurry: pause game"));
 	}
 
 	[Fact]

@@ -48,9 +48,12 @@ public class PageFlowTests : GameTest
 		Assert.Equal(2, Object.FindObjectsOfType<PageControl>().Length);
 
 		// Twice the speed halves the time between pages.
+		var page3 = field.pages.FirstPage;
 		field.pages.PageSpeed = 2;
 		Run(1.1f, at);
 		Assert.InRange(at["create 6"] - at["create 5"], 0.5f - dt, 0.5f + dt);
+		// A flipped page's materials go with it.
+		Assert.All(new[] { page3.mat1, page3.mat1b, page3.mat1c, page3.mat2 }, m => Assert.True(m == null));
 	}
 
 	[Fact]

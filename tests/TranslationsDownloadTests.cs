@@ -19,6 +19,7 @@ public class TranslationsDownloadTests : GameTest, IDisposable
 	readonly string url;
 	readonly List<string> requests = new List<string>();
 	volatile string body;
+	volatile int status = 200;
 
 	public TranslationsDownloadTests()
 	{
@@ -52,6 +53,7 @@ public class TranslationsDownloadTests : GameTest, IDisposable
 			}
 			lock (requests) requests.Add(ctx.Request.Url.PathAndQuery);
 			byte[] bytes = Encoding.UTF8.GetBytes(body);
+			ctx.Response.StatusCode = status;
 			ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
 			ctx.Response.Close();
 		}
@@ -109,6 +111,17 @@ public class TranslationsDownloadTests : GameTest, IDisposable
 		DataFileManager.Instance.WriteFile(CacheName, Json("Cached"));
 		body = "{ \"translations\": [ [";
 		var tr = Download();
+		Assert.NotEqual("", tr.loadingError);
+		Assert.Equal("Test/Hello", tr.GetTextValue("Test/Hello"));
+		Assert.Equal(Json("Cached"), DataFileManager.Instance.ReadFile(CacheName));
+
+		// An empty answer and a server error end the loading with an error too.
+		body = "";
+		Assert.NotEqual("", Download().loadingError);
+		body = Json("Not found");
+		status = 404;
+		tr = Download();
+		Assert.False(tr.isLoading);
 		Assert.NotEqual("", tr.loadingError);
 		Assert.Equal("Test/Hello", tr.GetTextValue("Test/Hello"));
 		Assert.Equal(Json("Cached"), DataFileManager.Instance.ReadFile(CacheName));

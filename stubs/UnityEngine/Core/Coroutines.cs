@@ -28,20 +28,24 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame { }
 
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient();
 		volatile bool m_Done;
 		byte[] m_Bytes;
+		string m_Error;
 
 		public WWW(string url)
 		{
 			Task.Run(async () => {
 				try {
-					using (HttpResponseMessage r = await client.GetAsync(url))
+					using (HttpResponseMessage r = await client.GetAsync(url)) {
 						m_Bytes = await r.Content.ReadAsByteArrayAsync();
+						if (!r.IsSuccessStatusCode) m_Error = (int)r.StatusCode + " " + r.ReasonPhrase;
+					}
 				}
-				catch (Exception) {
+				catch (Exception e) {
+					m_Error = e.Message;
 				}
 				m_Done = true;
 			});
@@ -49,5 +53,9 @@ namespace UnityEngine
 
 		public bool isDone { get { return m_Done; } }
 		public string text { get { return m_Done && m_Bytes != null ? System.Text.Encoding.UTF8.GetString(m_Bytes) : ""; } }
+		// Null while loading and after a good answer.
+		public string error { get { return m_Done ? m_Error : null; } }
+
+		public void Dispose() { m_Bytes = null; }
 	}
 }

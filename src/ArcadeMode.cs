@@ -35,11 +35,11 @@ internal struct CharInfoForPlay {
 				var ps = pc.PageSetup;
 
 				for(int i=0; i<charInfo.itemGen.itemCount; i++) {
-					bool finded;
-					var pos = PlayGround.Instance.GetItemGenPosition(ps, out finded);
+					bool found;
+					var pos = PlayGround.Instance.GetItemGenPosition(ps, out found);
 					// Stops at the first failed search, so fewer items than itemCount may be
 					// placed.
-					if(!finded)
+					if(!found)
 						break;
 
 					mode.CreateItem(pos, charInfo.itemGen.itemType);
@@ -184,10 +184,10 @@ public class ArcadeMode : GameModeLogic {
 	}
 
 	protected void CreateRandomItem(PageSetup pageSetup, int nextPageNum) {
-		bool findedPos;
-		var itemPos = PlayGround.Instance.GetItemGenPosition(pageSetup, out findedPos);
+		bool foundPos;
+		var itemPos = PlayGround.Instance.GetItemGenPosition(pageSetup, out foundPos);
 		
-		if(!findedPos)
+		if(!foundPos)
 			return;
 
 		CreateItem(itemPos, level.RandomItem(nextPageNum));

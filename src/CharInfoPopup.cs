@@ -59,7 +59,7 @@ public class CharInfoPopup : PopupMessage{
 		int characterIndex = GameData.Instance.CurrentCharacter;
         CharacterInfo ci = GameResources.Instance.GetCharacterInfo(characterIndex);
         charNameText.text = ci.name;
-        charDescText.text = ci.AbililitiesString;
+        charDescText.text = ci.AbilitiesString;
         characterLink.gameObject.SetActive( true );
 
 		characterLink.LoadResource( characterIndex );

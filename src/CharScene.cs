@@ -100,7 +100,7 @@ public class CharScene : SceneScript, AdsButtonContext {
 		CharacterInfo charInfo = GameResources.Instance.GetCharacterInfo(charId);
 		charNameText.text = charInfo.name;
 
-		charDescText.text = charInfo.AbililitiesString;
+		charDescText.text = charInfo.AbilitiesString;
 		int numChars = GameData.Instance.GetNumCharactersOwn();
 		int maxChars = GameResources.Instance.NumCharacters;
 		// Example: "3<size=40>/12</size>" renders the total smaller with rich text.

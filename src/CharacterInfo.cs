@@ -78,7 +78,7 @@ public class CharacterInfo {
 			name, itemGen, bonusPerItem, itemEffectOnStart , bonusItemTimePercent);
 	}
 
-	public string AbililitiesString {
+	public string AbilitiesString {
 		get {
 			Func<string, string> translate = Translations.Instance.GetTextValue;
 			string ability = string.Empty;

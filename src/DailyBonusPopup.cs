@@ -15,7 +15,7 @@ public class DailyBonusPopup : PopupMessage {
 	List<int> items;
 	int resultCoins;
 	int resultIndex;
-	bool spining;
+	bool spinning;
 
 	private static readonly string PrefName_BonusDay = "DailyBonusLastDay1";
 	DayInfo rewardedDay;
@@ -69,10 +69,10 @@ public class DailyBonusPopup : PopupMessage {
 			return;
 		}
 
-		if (spining) {
+		if (spinning) {
 			return;
 		}
-		spining = true;
+		spinning = true;
 
 		items = new List<int>(4);
 		items.Add(RandomUtil.Pick(100, 200));
@@ -125,7 +125,7 @@ public class DailyBonusPopup : PopupMessage {
 #endif
 
 	public void TryShow() {
-		spining = false;
+		spinning = false;
 
 		rewardedDay = DayInfo.From(PlayerPrefs.GetInt(PrefName_BonusDay));
 		now = DayInfo.From(DateTime.Now);

@@ -84,7 +84,7 @@ public class GachaWheelLogic {
 	private bool spinning;
 	private float time;
 	
-	private float deaccTime;
+	private float decelTime;
 	private float stopTime;
 	private float speed;
 	private float friction;
@@ -104,7 +104,7 @@ public class GachaWheelLogic {
     public int FinalIndex { get { return finalIndex; } }
 	
 	/// <summary>
-	/// The wheel turns at a steady speed until deaccTime, then slows at a constant rate until it
+	/// The wheel turns at a steady speed until decelTime, then slows at a constant rate until it
 	/// stops exactly at targetRot. It returns true while it is spinning, including on the final
 	/// frame.
 	/// </summary>
@@ -117,9 +117,9 @@ public class GachaWheelLogic {
 			curRot = targetRot;
 			spinning = false;
 		}
-		else if( time > deaccTime ){
-			float t = time - deaccTime;
-			curRot = baseRot + deaccTime * speed + t * (speed - 0.5f * friction * t);
+		else if( time > decelTime ){
+			float t = time - decelTime;
+			curRot = baseRot + decelTime * speed + t * (speed - 0.5f * friction * t);
 		}
 		else{
 			curRot = baseRot + time * speed;
@@ -152,17 +152,17 @@ public class GachaWheelLogic {
 		
 		speed = 600 * UnityEngine.Random.Range( 0.9f, 1.2f );
 		friction = 220 * UnityEngine.Random.Range( 0.9f, 1.2f );
-		deaccTime = 2 * UnityEngine.Random.Range( 0.9f, 1.2f );
+		decelTime = 2 * UnityEngine.Random.Range( 0.9f, 1.2f );
 		
 		// The stopping distance is the steady part plus v²/2a. For example, with speed 600,
-		// deaccTime 2 and friction 220, that is 1200+818.2=2018.2 degrees.
-		targetRot = baseRot + deaccTime * speed + 0.5f * speed * speed / friction;
+		// decelTime 2 and friction 220, that is 1200+818.2=2018.2 degrees.
+		targetRot = baseRot + decelTime * speed + 0.5f * speed * speed / friction;
 		
 		// Rounds to the nearest slot. For example, 2018.2/360×4=22.4, and +0.5 floors to 22, so
 		// 22%4 gives slot 2.
 		finalIndex = Mathf.FloorToInt( targetRot / 360 * itemCount + 0.5f ) % itemCount;
 		
-		stopTime = deaccTime + speed / friction;
+		stopTime = decelTime + speed / friction;
 		
 		spinning = true;
 	}

@@ -114,7 +114,7 @@ public class GameLogic : IGameLogic {
         if ( !success || currentLogic.IsEnded() ) {
             OnFailed();
         } else {
-            PareparePage(currentPageNum);
+            PreparePage(currentPageNum);
         }
         
         return passed;
@@ -125,14 +125,14 @@ public class GameLogic : IGameLogic {
         // Otherwise the context is asked to offer a continue.
         if ( currentLogic.nextLogic != null || continueCount > 0 ) {
             EndLogic();
-            PareparePage(currentPageNum);
+            PreparePage(currentPageNum);
         }
         else {
             context.OnFailed();
         }
     }
 
-    private void PareparePage(int pageNum) {
+    private void PreparePage(int pageNum) {
         if (currentLogic != null) {
             modeLogic.CreateItems(pageNum);
             currentLogic.OnNextPage();
@@ -199,7 +199,7 @@ public class GameLogic : IGameLogic {
             // A continue grants a shield that lasts 5 seconds with an effectively unlimited count,
             // and then rebuilds the current page.
             currentLogic.StartShieldWithTimeAndCount (5, 99999999);
-            PareparePage (currentPageNum);
+            PreparePage (currentPageNum);
         } else {
             // Declining the continue ends the current logic. If there is no next logic, this leads
             // to game over.

@@ -21,15 +21,15 @@ public class CharacterInfoTests : GameTest
 		var all = new CharacterInfo { itemGen = { itemType = ItemType.SilverCoin, itemCount = -1 }, bonusItemTimePercent = 10, itemEffectOnStart = ItemType.ShieldItem };
 		all.bonusPerItem = new CharacterInfo.BonusInfo { itemType = ItemType.Page, coin = 1, score = 1 };
 		Assert.Equal("Now and then, fills the page with silver coins\nBonus coins for each page\nBonus score for each page\n"
-			+ "Items last 10% longer\nStarts with a shield", all.AbililitiesString);
+			+ "Items last 10% longer\nStarts with a shield", all.AbilitiesString);
 
 		var extra = new CharacterInfo { itemGen = { itemType = ItemType.SilverCoin, itemCount = 1 } };
 		extra.bonusPerItem = new CharacterInfo.BonusInfo { itemType = ItemType.GameOver, coinPercent = 15, scorePercent = 20 };
-		Assert.Equal("Extra silver coins appear\n15% more coins at the end of a game\n20% more score at the end of a game", extra.AbililitiesString);
+		Assert.Equal("Extra silver coins appear\n15% more coins at the end of a game\n20% more score at the end of a game", extra.AbilitiesString);
 		// A bonus of nothing says nothing.
 		var none = new CharacterInfo();
 		none.bonusPerItem = new CharacterInfo.BonusInfo { itemType = ItemType.SilverCoin };
-		Assert.Equal("", none.AbililitiesString);
+		Assert.Equal("", none.AbilitiesString);
 
 		// The shipped characters: a name and, but for two plain ones, translated abilities.
 		var res = GameResources.Instance;
@@ -37,13 +37,13 @@ public class CharacterInfoTests : GameTest
 		for (int i = 0; i < res.NumCharacters; i++) {
 			var c = res.GetCharacterInfo(i);
 			Assert.DoesNotContain("synetro/", c.name);
-			string text = c.AbililitiesString;
+			string text = c.AbilitiesString;
 			Assert.Equal(i == 1 || i == 3, text == "");
 			Assert.DoesNotContain("Ability", text);
 			Assert.DoesNotContain(":", text);
 		}
-		Assert.Equal("5% more score at the end of a game", res.GetCharacterInfo(4).AbililitiesString);
-		Assert.Equal("Extra gold coins appear", res.GetCharacterInfo(19).AbililitiesString);
+		Assert.Equal("5% more score at the end of a game", res.GetCharacterInfo(4).AbilitiesString);
+		Assert.Equal("Extra gold coins appear", res.GetCharacterInfo(19).AbilitiesString);
 		Assert.Same(CharacterInfo.None, res.GetCharacterInfo(30));
 	}
 }

@@ -126,7 +126,7 @@ public class ArcadeMode : GameModeLogic {
 	}
 
 	public ItemControl CreateItem(Vector3 pos, ItemType itemType = ItemType.SilverCoin) {
-		itemType = playScene.BeforeCreateItem(itemType);
+		itemType = gameLogic.BeforeCreateItem(itemType);
 
 		// An item is refused when another lies within 0.3 units, so duplicates on a cell are
 		// skipped.
@@ -194,7 +194,7 @@ public class ArcadeMode : GameModeLogic {
 	}
 
 	public void FillItems(PageSetup pageSetup, ItemType itemType) {
-		var playerPos = playScene.PlayerPosition;
+		var playerPos = gameLogic.PlayerPosition;
 		
 		pageSetup.ForeachCells(delegate(Vector2 pos) {
 			var p2 = new Vector3(pos.x, 0, pos.y);

@@ -82,12 +82,12 @@ public class ArcadePlayLogic : PlayLogic {
         bool v;
         if (magnetItemState.IsActive) {
             v = magnetItemState.CheckActive();
-            playScene.ShowMagnet(v);
+            gameLogic.ShowMagnet(v);
         }
 
         if (shieldItemState.IsActive) {
             v = shieldItemState.CheckActive();
-            playScene.ShowShield(v);
+            gameLogic.ShowShield(v);
         }
     }
 
@@ -105,13 +105,13 @@ public class ArcadePlayLogic : PlayLogic {
         // over between pages.
         PlayGround.Instance.DestroyItems();
 
-        scoreLogic.OnPageFlipped(playScene, pc, passed);
+        scoreLogic.OnPageFlipped(gameLogic, pc, passed);
         if ( passed ) {
-            playScene.AddCoin(CoinPerPage);
+            gameLogic.AddCoin(CoinPerPage);
         }
         else if ( shieldItemState.IsActive ) {
             shieldItemState.DecCount();
-            playScene.ShowShield( shieldItemState.IsActive );
+            gameLogic.ShowShield( shieldItemState.IsActive );
             passed = true;
         }
 
@@ -152,7 +152,7 @@ public class ArcadePlayLogic : PlayLogic {
                 magnetPullTime  = 0f;
             }
             magnetItemState.StartWithTime(ApplyItemTimeBonusFor(itemType, 10f));
-            playScene.ShowMagnet(true);
+            gameLogic.ShowMagnet(true);
             break;
 
         case ItemType.StarItem:
@@ -162,7 +162,7 @@ public class ArcadePlayLogic : PlayLogic {
         case ItemType.ShieldItem:
             shieldItemState.StartWithTimeAndCount( 
                 ApplyItemTimeBonusFor(itemType, 7f), 1);
-            playScene.ShowShield(true);
+            gameLogic.ShowShield(true);
             break;
 
         }
@@ -170,7 +170,7 @@ public class ArcadePlayLogic : PlayLogic {
 
     override public void StartShieldWithTimeAndCount(float time, int count) {
         shieldItemState.StartWithTimeAndCount(time, count);
-        playScene.ShowShield(true);
+        gameLogic.ShowShield(true);
     }
 
     override public void OnNextPage() {
@@ -192,15 +192,15 @@ public class ArcadePlayLogic : PlayLogic {
     override public void OnEatItem(ItemControl ic) {
         // The effect is started before scoring, so a power-up counts from the moment it is eaten.
         StartItemEffect(ic.itemType);
-        scoreLogic.OnEatItem(playScene, ic);
+        scoreLogic.OnEatItem(gameLogic, ic);
 
         var totalCoin = CoinForItem(ic);
         if (totalCoin > 0) {
-            playScene.AddCoin(totalCoin);
+            gameLogic.AddCoin(totalCoin);
 
             // A pickup worth 5 or more coins shows a red pop-up; smaller ones show yellow.
             var color = totalCoin < 5 ? Color.yellow : Color.red;
-            playScene.CreateTextFx(
+            gameLogic.CreateTextFx(
                 ic.transform.position, 
                 "+" + totalCoin.ToString() , 
                 color
@@ -219,7 +219,7 @@ public class ArcadePlayLogic : PlayLogic {
 
         var pageControl = PageManager.Instance.FirstPage;
         if ( pageControl != null ) {
-            var delta = (pageControl.GetPassPosition() - playScene.PlayerPosition);
+            var delta = (pageControl.GetPassPosition() - gameLogic.PlayerPosition);
 			float magnitude = delta.magnitude;
             // The highlight also shows when the player is within 0.3 units of the next pass
             // position.
@@ -242,7 +242,7 @@ public class ArcadePlayLogic : PlayLogic {
     float magnetPullTime;
 
     void PullItems(float f) {
-        var playerPos = playScene.PlayerPosition;
+        var playerPos = gameLogic.PlayerPosition;
         PlayGround.Instance.ForEachItems(ic => {
             var pos = ic.transform.localPosition;
             var d = (playerPos - pos);

@@ -16,8 +16,8 @@ public class GameLogic : IGameLogic {
         this.context    = context;
         this.startLogic = startLogic;
         this.modeLogic  = modeLogic;
-        // The mode logic calls back into this scene for coins, score and effects.
-        modeLogic.playScene = this;
+        // The mode logic calls back into this logic for coins, score and effects.
+        modeLogic.gameLogic = this;
     }
 
     public Vector3 PlayerPosition { get { return context.PlayerPosition; } }
@@ -63,7 +63,7 @@ public class GameLogic : IGameLogic {
 
     void BeginLogic(PlayLogic pl) {
         currentLogic = pl;
-        currentLogic.playScene = this;
+        currentLogic.gameLogic = this;
         currentLogic.BeginLogic(charInfo);
         
         context.UpdateView();

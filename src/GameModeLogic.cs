@@ -4,7 +4,7 @@ using UnityEngine;
 /// Base game mode: every hook does nothing and the page setup is the default one.
 /// </summary>
 public class GameModeLogic : MonoBehaviour {
-	public IGameLogic playScene { get; set; }
+	public IGameLogic gameLogic { get; set; }
 
 	public virtual float GetObjectScale() {
 		return 1;

@@ -6,14 +6,14 @@ public class GameScoreLogic {
         this.charInfo = charInfo;
     }
 
-    public void OnEatItem(IGameLogic playScene, ItemControl ic) {
+    public void OnEatItem(IGameLogic gameLogic, ItemControl ic) {
         int addScore = ScoreForItem(ic);
-        playScene.AddScore(addScore);
+        gameLogic.AddScore(addScore);
     }
 
-    public void OnPageFlipped(IGameLogic playScene, PageControl pc, bool passed) {
+    public void OnPageFlipped(IGameLogic gameLogic, PageControl pc, bool passed) {
         if (passed) {
-            playScene.AddScore(ScorePerPage(pc.PageNum));
+            gameLogic.AddScore(ScorePerPage(pc.PageNum));
         }
     }
 

@@ -10,7 +10,7 @@ public class PlayLogic : MonoBehaviour {
     /// </summary>
     public PlayLogic nextLogic;
 
-    public IGameLogic playScene { get; set; }
+    public IGameLogic gameLogic { get; set; }
 
     //--------------------------------------------------------------
     // 내부 변수

@@ -14,7 +14,7 @@ public class AchievementsMgr
 	{
 		foreach (GameMode gm in System.Enum.GetValues(typeof(GameMode)))
 		{
-			List<AchievementInfo> infos_append = new List<AchievementInfo>();
+			List<AchievementInfo> modeInfos = new List<AchievementInfo>();
 			foreach (GameDataStructures.Achievement ac in System.Enum.GetValues(typeof(GameDataStructures.Achievement)))
 			{
 				var pair = Pair.Create(gm, ac);
@@ -22,11 +22,11 @@ public class AchievementsMgr
 				if (info != null)
 				{
 					infos[pair] = info;
-					infos_append.Add(info);
+					modeInfos.Add(info);
 				}
 			}
 			// Every mode gets a list, possibly empty.
-			listByMode[gm] = infos_append;
+			listByMode[gm] = modeInfos;
 		}
 
 		// Counts must be filled before NumCompletedAchievements reads them.
@@ -43,49 +43,49 @@ public class AchievementsMgr
 
 	AchievementInfo CreateInfo(GameMode m, GameDataStructures.Achievement a)
 	{
-		// Only modes from 0 up to Ghost in enum order take the per-game achievements.
+		// Only modes from EasyMode up to Ghost in enum order take the per-game achievements.
 		// NumOwnCharacters is created only for GameMode.None.
-		bool good_mode = (m >=0 && m <= GameMode.Ghost);
+		bool playMode = (m >= GameMode.EasyMode && m <= GameMode.Ghost);
 		switch (a)
 		{
 		case GameDataStructures.Achievement.AccScore:
-			if (good_mode)
+			if (playMode)
 				return new AchievementInfoFromResult(m, a, r => r.Score);
 			break;
 		case GameDataStructures.Achievement.AccPages:
-			if (good_mode)
+			if (playMode)
 				return new AchievementInfoFromResult(m, a, r => r.NumPages);
 			break;
 		case GameDataStructures.Achievement.AccCoin:
-			if (good_mode)
+			if (playMode)
 				return new AchievementInfoFromResult(m, a, r => r.CoinCount);
 			break;
 		case GameDataStructures.Achievement.ScoreForAGame:
-			if (good_mode)
+			if (playMode)
 				return new AchievementInfoFromResult(m, a, r => r.Score);
 			break;
 		case GameDataStructures.Achievement.PagesForAGame:
-			if (good_mode)
+			if (playMode)
 				return new AchievementInfoFromResult(m, a, r => r.NumPages);
 			break;
 		case GameDataStructures.Achievement.CoinsForAGame:
-			if (good_mode)
+			if (playMode)
 				return new AchievementInfoFromResult(m, a, r => r.CoinCount);
 			break;
 		case GameDataStructures.Achievement.AccNumMagnets:
-			if (good_mode)
+			if (playMode)
 				return new AchievementInfoFromResult(m, a, r => r.ItemCount(ItemType.MagnetItem));
 			break;
 		case GameDataStructures.Achievement.AccNumStarItems:
-			if (good_mode)
+			if (playMode)
 				return new AchievementInfoFromResult(m, a, r => r.ItemCount(ItemType.StarItem));
 			break;
 		case GameDataStructures.Achievement.AccNumShields:
-			if (good_mode)
+			if (playMode)
 				return new AchievementInfoFromResult(m, a, r => r.ItemCount(ItemType.ShieldItem));
 			break;
 		case GameDataStructures.Achievement.NumCompletedAchievements:
-			if (good_mode)
+			if (playMode)
 				return new AchievementInfoFromFunc(m, a, () => GetNumCompletedAchievements(m));
 			break;
 		case GameDataStructures.Achievement.NumOwnCharacters:

@@ -79,8 +79,7 @@ public class AchievementsScene : SceneScript
 		// The tab index is used as the GameMode value, so tab order must follow the enum.
 		GameMode gm = (GameMode)currentTab;
 		int modeCount = GameData.Achievements.GetListSize(gm);
-		AchievementInfo info = (index < modeCount) ? GameData.Achievements.GetByIndex(gm, index) : GameData.Achievements.GetByIndex(GameMode.None, index - modeCount);
-		return info;
+		return (index < modeCount) ? GameData.Achievements.GetByIndex(gm, index) : GameData.Achievements.GetByIndex(GameMode.None, index - modeCount);
     }
 
     void UpdateStatusText()

@@ -31,14 +31,14 @@ public class AdsButton : ButtonControl {
 		}
 	}
 
-	bool HasAdsName {
+	bool HasCooldown {
 		// Both are required; an interval of 0 turns the cooldown off.
 		get { return !string.IsNullOrEmpty(adsName) && adsTimeInterval > 0; }
 	}
 
 	int TimeNeeded {
 		get {
-			if (HasAdsName) {
+			if (HasCooldown) {
 				// Example: interval 5 with 2 seconds elapsed leaves 3. The result never goes below
 				// 0.
 				return Mathf.Max(0, adsTimeInterval - AdsHelper.LapsedTime(adsName));
@@ -58,15 +58,15 @@ public class AdsButton : ButtonControl {
 
 	void Update() {
 		Button.interactable = IsReady;
-		if (HasAdsName && text != null) {
+		if (HasCooldown && text != null) {
 			text.text = Util.TimeToString(TimeNeeded);
 		}
 	}
 
 	protected override void OnClick() {
 		if (AdsHelper.IsReady) {
-			if (context != null) context.OnShowAds();;
-			if (HasAdsName) {
+			if (context != null) context.OnShowAds();
+			if (HasCooldown) {
 				// Stamped before showing so repeated taps wait out the cooldown, and stamped again
 				// on the result so the wait counts from the end of the ad.
 				AdsHelper.SetAdsTime(adsName);
@@ -77,7 +77,7 @@ public class AdsButton : ButtonControl {
 
 	void OnAdsResult(AdsHelper.Result result) {
 		Debug.Log("@dev : OnAdsResult()");
-		if (HasAdsName) {
+		if (HasCooldown) {
 			AdsHelper.SetAdsTime(adsName);
 		}
 		if (context != null) {

@@ -135,8 +135,7 @@ public class ArcadeMode : GameModeLogic {
 			return null;
 		}
 
-		var item = PlayGround.Instance.CreateItem(pos, itemType);
-		return item;
+		return PlayGround.Instance.CreateItem(pos, itemType);
 	}
 
 	public Vector3 GetItemGenPosition(PageSetup pageSetup) {

@@ -50,14 +50,14 @@ internal abstract class ArcadeModeLevelBase : ArcadeModeLevel {
 		// extra slow drop after page 75. Page 20 gives 1.9*0.92^5, about 1.25. The floor is 1 up
 		// to page 75 and falls toward 0.6 after.
 		if(pageNum >= 15) {
-			float p15 = Mathf.Max(pageNum - 15, 0);
-			float rplc = Mathf.Max(p15 / 10 - 6, 0) / 2;
-			float ppp = Mathf.Max(p15 % 10, 0);
-			interval *= Mathf.Pow(0.92f, ppp + rplc);
+			float pagesFrom15 = Mathf.Max(pageNum - 15, 0);
+			float lateSteps = Mathf.Max(pagesFrom15 / 10 - 6, 0) / 2;
+			float cycleStep = Mathf.Max(pagesFrom15 % 10, 0);
+			interval *= Mathf.Pow(0.92f, cycleStep + lateSteps);
 
 			float minMul = 1;
 			if(pageNum > 75) {
-				minMul = Mathf.Max(1f - rplc / 10f, 0.6f);
+				minMul = Mathf.Max(1f - lateSteps / 10f, 0.6f);
 			}
 			interval = Mathf.Max(minMul, interval);
 		}
@@ -67,8 +67,8 @@ internal abstract class ArcadeModeLevelBase : ArcadeModeLevel {
 
 	protected void CreateCoins(ArcadeMode mode, PageSetup ps, int count, int maxGoldCoinCount, float goldProb) {
 		// Gold coins count toward the total, so silver coins fill in what is left of count.
-		int gc = CreateItems(mode, ps, ItemType.GoldCoin, maxGoldCoinCount, goldProb);
-		CreateItems(mode, ps, ItemType.SilverCoin, count - gc);
+		int goldCount = CreateItems(mode, ps, ItemType.GoldCoin, maxGoldCoinCount, goldProb);
+		CreateItems(mode, ps, ItemType.SilverCoin, count - goldCount);
 	}
 
 	protected int CreateItems(ArcadeMode mode, PageSetup ps, ItemType itemType, int count, float prob=1.0f) {

@@ -23,17 +23,16 @@ internal class ArcadeModeLevelEasy : ArcadeModeLevelBase {
             CreateItemsForFirstPage(mode, pc);
         }
         else if (nextPageNum <= 3) {
-            int a, b;
+            int passCol, passRow;
             // Only the row of the pass position is used; the column output is discarded.
-            ps.PositionToCell(pc.GetPassPosition(), out a, out b);
+            ps.PositionToCell(pc.GetPassPosition(), out passCol, out passRow);
             // Pages 2 and 3 get one full row of silver coins in the pass row, one coin per column.
             for (int i = 0; i < numCols; ++i) {
-                mode.CreateItem(mode.CellPosition(ps, i, b), ItemType.SilverCoin);
+                mode.CreateItem(mode.CellPosition(ps, i, passRow), ItemType.SilverCoin);
             }
         }
         else if ((nextPageNum > 3) && (GetPageInterval(nextPageNum) > GetPageInterval(nextPageNum-1))) {
-            var itemType = ItemType.SilverCoin;
-            mode.FillItems(ps, itemType);
+            mode.FillItems(ps, ItemType.SilverCoin);
         }
         else if (nextPageNum <= 6) {
             // One coin sits on the pass position, so each of pages 4 to 6 has at least one coin
@@ -46,9 +45,8 @@ internal class ArcadeModeLevelEasy : ArcadeModeLevelBase {
             );
         }
         else if (nextPageNum <= 16) {
-            var numItems = numCols;
             CreateItems(
-                mode, ps, ItemType.SilverCoin, numItems, 
+                mode, ps, ItemType.SilverCoin, numCols, 
                 1f
             );
         }
@@ -101,15 +99,14 @@ internal class ArcadeModeLevelNormal : ArcadeModeLevelBase {
             CreateItemsForFirstPage(mode, pc);
         }
         else if (nextPageNum <= 3) {
-            int a, b;
-            ps.PositionToCell(pc.GetPassPosition(), out a, out b);
+            int passCol, passRow;
+            ps.PositionToCell(pc.GetPassPosition(), out passCol, out passRow);
             for (int i = 0; i < numCols; ++i) {
-                mode.CreateItem(mode.CellPosition(ps, i, b), ItemType.SilverCoin);
+                mode.CreateItem(mode.CellPosition(ps, i, passRow), ItemType.SilverCoin);
             }
         }
         else if ((nextPageNum > 3) && (GetPageInterval(nextPageNum) > GetPageInterval(nextPageNum-1))) {
-            var itemType = ItemType.SilverCoin;
-            mode.FillItems(ps, itemType);
+            mode.FillItems(ps, ItemType.SilverCoin);
         }
         else if (nextPageNum <= 6) {
             mode.CreateItem(pc.GetPassPosition(), ItemType.SilverCoin);
@@ -165,15 +162,14 @@ internal class ArcadeModeLevelHard : ArcadeModeLevelBase {
             CreateItemsForFirstPage(mode, pc);
         }
         else if (nextPageNum <= 3) {
-            int a, b;
-            ps.PositionToCell(pc.GetPassPosition(), out a, out b);
+            int passCol, passRow;
+            ps.PositionToCell(pc.GetPassPosition(), out passCol, out passRow);
             for (int i = 0; i < numCols; ++i) {
-                mode.CreateItem(mode.CellPosition(ps, i, b), ItemType.SilverCoin);
+                mode.CreateItem(mode.CellPosition(ps, i, passRow), ItemType.SilverCoin);
             }
         }
         else if ((nextPageNum > 3) && (GetPageInterval(nextPageNum) > GetPageInterval(nextPageNum-1))) {
-            var itemType = ItemType.SilverCoin;
-            mode.FillItems(ps, itemType);
+            mode.FillItems(ps, ItemType.SilverCoin);
         }
         else if (nextPageNum <= 6) {
             mode.CreateItem(pc.GetPassPosition(), ItemType.SilverCoin);
@@ -204,7 +200,7 @@ internal class ArcadeModeLevelHard : ArcadeModeLevelBase {
 
     override public ItemType RandomItem(int nextPageNum) {
         // Before page 70, there is a 50% chance of drawing from the three plain power-ups only.
-        // Otherwise, or from page 70 on, the draw below can also give ItemIdStart.
+        // Otherwise, or from page 70 on, the draw below can also give SilverToGoldItem.
         if (nextPageNum < 70 && Random.Range(0, 2) == 0) {
             switch ( Random.Range(0, 3) ) {
             case 0: return ItemType.ShieldItem;
@@ -216,8 +212,7 @@ internal class ArcadeModeLevelHard : ArcadeModeLevelBase {
             }
         }
         switch ( Random.Range(0, 4) ) {
-        // StartItemEffect handles ItemIdStart as the silver-to-gold effect.
-        case 0: return ItemType.ItemIdStart;
+        case 0: return ItemType.SilverToGoldItem;
         case 1: return ItemType.MagnetItem;
         case 2: return ItemType.StarItem;
         default: return ItemType.ShieldItem;

@@ -79,15 +79,15 @@ public class ArcadePlayLogic : PlayLogic {
         starItemState.CheckActive();
         silverToGoldItemState.CheckActive();
 
-        bool v;
+        bool active;
         if (magnetItemState.IsActive) {
-            v = magnetItemState.CheckActive();
-            gameLogic.ShowMagnet(v);
+            active = magnetItemState.CheckActive();
+            gameLogic.ShowMagnet(active);
         }
 
         if (shieldItemState.IsActive) {
-            v = shieldItemState.CheckActive();
-            gameLogic.ShowShield(v);
+            active = shieldItemState.CheckActive();
+            gameLogic.ShowShield(active);
         }
     }
 
@@ -140,7 +140,7 @@ public class ArcadePlayLogic : PlayLogic {
 
     override public void StartItemEffect(ItemType itemType) {
         switch (itemType) {
-        case ItemType.ItemIdStart:
+        case ItemType.SilverToGoldItem:
             // Silver-to-gold lasts two counts. OnNextPage spends one each time a page is prepared.
             silverToGoldItemState.StartWithCount(2);
             break;
@@ -220,10 +220,9 @@ public class ArcadePlayLogic : PlayLogic {
         var pageControl = PageManager.Instance.FirstPage;
         if ( pageControl != null ) {
             var delta = (pageControl.GetPassPosition() - gameLogic.PlayerPosition);
-			float magnitude = delta.magnitude;
             // The highlight also shows when the player is within 0.3 units of the next pass
             // position.
-            if (magnitude < 0.3f) {
+            if (delta.magnitude < 0.3f) {
                 return true;
             }
         }
@@ -241,19 +240,19 @@ public class ArcadePlayLogic : PlayLogic {
 
     float magnetPullTime;
 
-    void PullItems(float f) {
+    void PullItems(float deltaTime) {
         var playerPos = gameLogic.PlayerPosition;
         PlayGround.Instance.ForEachItems(ic => {
             var pos = ic.transform.localPosition;
             var d = (playerPos - pos);
-            var l = d.magnitude;
-            if (l > 0.001f && ic.IsAppeared) {
+            var distance = d.magnitude;
+            if (distance > 0.001f && ic.IsAppeared) {
 				// Pull speed grows with the square of the time, capped at 500. For example, 1
 				// second gives 100 and about 2.24 seconds reaches the cap.
-				float s  = Mathf.Clamp(magnetPullTime * magnetPullTime * 100f, 0f, 500f);
+				float speed = Mathf.Clamp(magnetPullTime * magnetPullTime * 100f, 0f, 500f);
                 // The move is clamped to the whole remaining distance, so an item never overshoots
                 // the player.
-                var lenToMove = Mathf.Clamp01(s / l * f);
+                var lenToMove = Mathf.Clamp01(speed / distance * deltaTime);
                 ic.transform.localPosition += d * lenToMove;
             }
         });

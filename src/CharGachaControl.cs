@@ -10,10 +10,10 @@ internal class CharGachaControl
 	public bool alreadyHasCharacter;
 	public int charIndex = -1;
     
-    public void Init( GachaWheel wheel, Action OnWheelStopped )
+    public void Init( GachaWheel wheel, Action onWheelStopped )
     {
         this.wheel = wheel;
-		wheel.onStopped += OnWheelStopped;
+		wheel.onStopped += onWheelStopped;
     }
     
     /// <summary>
@@ -23,26 +23,26 @@ internal class CharGachaControl
     public void StartSpin()
     {
         int charCount = GameResources.Instance.NumCharacters;
-        List< int > cList = new List<int>();
-        List< float > pList = new List<float>();
+        List< int > slotCharIndices = new List<int>();
+        List< float > slotProbs = new List<float>();
 		int i = 0;
 		while( i < 4 && i < charCount ){
 			int index;
 			while( true ){
 				index = UnityEngine.Random.Range( 4, charCount );
-				if( !cList.Contains( index ) ){
+				if( !slotCharIndices.Contains( index ) ){
 					break;
 				}
 			}
-			cList.Add( index );
-			pList.Add( GameResources.Instance.GetCharacterInfo( index ).gachaProb );
+			slotCharIndices.Add( index );
+			slotProbs.Add( GameResources.Instance.GetCharacterInfo( index ).gachaProb );
 			
-			wheel.SetTexture( i, GameResources.Instance.GetTextureByCharacterIndex( cList[ i ] ) );
+			wheel.SetTexture( i, GameResources.Instance.GetTextureByCharacterIndex( slotCharIndices[ i ] ) );
 			i++;
 		}
 		
-		// The wheel returns a slot index, which is mapped back to a character index through cList.
-		charIndex = cList[ wheel.StartSpin( pList ) ];
+		// The wheel returns a slot index, which is mapped back to a character index through slotCharIndices.
+		charIndex = slotCharIndices[ wheel.StartSpin( slotProbs ) ];
 
         alreadyHasCharacter = GameData.Instance.HasCharacter(charIndex);
         int price = GameData.Instance.GachaPrice;
@@ -55,12 +55,10 @@ internal class CharGachaControl
 		}
         
 
-        // The analytics label is 1-based: index 0 is logged as "gacha char1".
-        int n = charIndex + 1;
-
         const String EventCategory = "Gacha";
         const String EventAction = "GachaResult";
-        string label = string.Format("gacha char{0}", n);
+        // The analytics label is 1-based: index 0 is logged as "gacha char1".
+        string label = string.Format("gacha char{0}", charIndex + 1);
 
         AnalyticsUtil.Event(EventCategory, EventAction, label, price);
 

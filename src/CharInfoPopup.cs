@@ -53,8 +53,7 @@ public class CharInfoPopup : PopupMessage{
     /// popup is used only in that case.
     /// </summary>
     public override bool Show(){
-        bool b = base.Show();
-        if( !b ) return false;
+        if( !base.Show() ) return false;
         
 		int characterIndex = GameData.Instance.CurrentCharacter;
         CharacterInfo ci = GameResources.Instance.GetCharacterInfo(characterIndex);

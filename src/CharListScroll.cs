@@ -45,7 +45,7 @@ public class CharListScroll : MonoBehaviour {
 			if (centerPlayerIndex != value) {
 				centerPlayerIndex = value;
 				// Snaps the scroll to the exact slot so this character is the one nearest x = 0.
-				scrollPos = (float) centerPlayerIndex;
+				scrollPos = centerPlayerIndex;
 
 				UpdateView();
 			}
@@ -231,9 +231,9 @@ public class CharListScroll : MonoBehaviour {
 	/// Takes a character id, not a list position.
 	/// </summary>
 	void UpdatePlayerView(int id) {
-		int page = id - firstPlayerIndex;
-		if (page >= 0 && page < players.Count) {
-			PlayerView pv = players[page];
+		int index = id - firstPlayerIndex;
+		if (index >= 0 && index < players.Count) {
+			PlayerView pv = players[index];
 			bool owns = GameData.Instance.HasCharacter(id);
 			Material mat = owns?(charMaterial):(shadowMaterial);
 			pv.SetColor(owns?(Color.white):(unownedCharColor), mat.shader);

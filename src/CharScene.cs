@@ -35,9 +35,9 @@ public class CharScene : SceneScript, AdsButtonContext {
 		LoadingScene.LoadLevel(prevScene.popupCanvas, sceneName, false);
 	}
 
-	public static void Load(SceneScript prevScene, bool _show_manga ) {
+	public static void Load(SceneScript prevScene, bool showManga ) {
 		backSceneName = string.Empty;
-		LoadingScene.LoadLevel(prevScene.popupCanvas, sceneName, _show_manga );
+		LoadingScene.LoadLevel(prevScene.popupCanvas, sceneName, showManga );
 	}
 
 	protected override void Awake() {
@@ -114,7 +114,6 @@ public class CharScene : SceneScript, AdsButtonContext {
 			playBtn.interactable = true;
 			buyBtn.Setup(IapProduct.None);
 		} else {
-			playBtn.interactable = false;
 			playBtn.interactable = false;
 			buyBtn.Setup(prod);
 		}

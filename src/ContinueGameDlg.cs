@@ -27,8 +27,6 @@ public class ContinueGameDlg : PopupUI, AdsButtonContext {
 
 	// 충전금 보유 갯수 업데이트
 	void UpdateCoinBtn() {
-
-		int curCoin = GameData.Instance.CoinCount;
 		int price = GameData.Instance.ContinuePrice;
 		txtCoinBtn.text = "x" + price;
 	}
@@ -56,10 +54,10 @@ public class ContinueGameDlg : PopupUI, AdsButtonContext {
 	/// The isActiveAndEnabled guard makes onSelectContinue fire at most once per showing, even if
 	/// the timeout, ad result and exit button race.
 	/// </summary>
-	void EndDlg(bool v) {
+	void EndDlg(bool continueGame) {
 		if (isActiveAndEnabled) {
 			gameObject.SetActive (false);
-			onSelectContinue (v);
+			onSelectContinue (continueGame);
 		}
 	}
 
@@ -96,7 +94,7 @@ public class ContinueGameDlg : PopupUI, AdsButtonContext {
 		// 충전금 체크
 		if (GameData.Instance.CoinCount < price) {
 			GameObject objShopRes = Resources.Load ("prefab_ui/ShopPopup") as GameObject;
-			GameObject obj = GameObject.Instantiate (objShopRes, transform.parent) as GameObject;
+			GameObject obj = GameObject.Instantiate (objShopRes, transform.parent);
 			shopMgr = obj.GetComponent<ShopManager> ();
 			InitCoinInfo ();
 			shopMgr.gameObject.SetActive (true);

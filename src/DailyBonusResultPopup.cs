@@ -50,10 +50,10 @@ public class DailyBonusResultPopup : PopupMessage {
 		}
 	}
 
-	public void ShowResult(string v, Sprite sprite) {
+	public void ShowResult(string text, Sprite sprite) {
 		// Text and sprite are set only when Show reports that the popup actually opened.
 		if (Show ()) {
-			itemText.text = v;
+			itemText.text = text;
 			itemImage.sprite = sprite;
 		}
 	}

@@ -43,16 +43,15 @@ public class FadeInOutScreen : MonoBehaviour {
         c.a = curAlpha;
         img.color = c;
     }
-    private void StartFade(float a1, float a2, float time, Action endFunc = null) {
+    private void StartFade(float fromAlpha, float toAlpha, float time, Action endFunc = null) {
         if (curRt != null) StopCoroutine(curRt);
-        float sa = a1;
-        float ea = a2;
+        float startAlpha = fromAlpha;
         if (!ended) {
-            float at = Mathf.Clamp01((a2 - curAlpha) / (a2 - a1));
-            sa = curAlpha;
-            time *= at;
+            float remaining = Mathf.Clamp01((toAlpha - curAlpha) / (toAlpha - fromAlpha));
+            startAlpha = curAlpha;
+            time *= remaining;
         }
-        curAlpha = sa;
+        curAlpha = startAlpha;
         time = Mathf.Max(time, 1E-3f);
 
         ended = false;
@@ -61,7 +60,7 @@ public class FadeInOutScreen : MonoBehaviour {
             EndFade(endFunc);
         else {
             UpdateAlpha();
-            curRt = StartCoroutine(UpdateRt(sa, ea, time, endFunc));
+            curRt = StartCoroutine(UpdateRt(startAlpha, toAlpha, time, endFunc));
         }
     }
     private void EndFade(Action endFunc) {

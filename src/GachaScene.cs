@@ -43,9 +43,9 @@ public class GachaScene : SceneScript
     /// </summary>
     protected override void OnEscapeKey()
     {
-        GameObject walletPopup = GameObject.Find("NoticePopup");
-        if ((bool)walletPopup) {
-            walletPopup.SetActive(false);
+        GameObject noticePopup = GameObject.Find("NoticePopup");
+        if (noticePopup) {
+            noticePopup.SetActive(false);
         }
         else
         {

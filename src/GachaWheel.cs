@@ -31,10 +31,10 @@ public class GachaWheel : MonoBehaviour{
             obj.transform.localPosition = q * item1.transform.localPosition;
             itemList.Add(obj.GetComponent<GachaItemUI>());
         }
-        foreach (var i in itemList) {
-            i.SetSprite(null);
-            i.SetTexture(questionTexture);
-            i.SetText(string.Empty);
+        foreach (var item in itemList) {
+            item.SetSprite(null);
+            item.SetTexture(questionTexture);
+            item.SetText(string.Empty);
         }
     }
     	
@@ -133,10 +133,9 @@ public class GachaWheelLogic {
 	/// </summary>
 	public int StartSpin( List< float > probList )
 	{
-        int num = probList.Count;
 		int pick = RandomPick( probList );
 		for(int i=0; i<50; ++i){
-			PrepareSpin(num);
+			PrepareSpin(probList.Count);
 			if(finalIndex == pick){
 				break;
 			}

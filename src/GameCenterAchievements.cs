@@ -55,7 +55,7 @@ class GameCenterAchievements
     public GameCenterAchievements()
     {
         // The size must exceed the largest GameCenterId used here, or Add throws an index error.
-        entries = new Entry[24];
+        entries = new Entry[(int)GameCenterId.Count];
 
         // Accumulative Points
         Add(Entry.Create(GameCenterId.achievement_accumulated_point_easy_mode,
@@ -186,7 +186,7 @@ class GameCenterAchievements
     /// Entries already completed are skipped, so each one is reported only once per device unless
     /// the prefs are cleared.
     /// </summary>
-    void CheckCompleted( Func<Entry, bool> f )
+    void CheckCompleted( Func<Entry, bool> isCompleted )
     {
         for (int i = 0; i < entries.Length; i++)
         {
@@ -194,10 +194,9 @@ class GameCenterAchievements
             {
                 if (! entries[i].completed)
                 {
-                    var c = f (entries[i]);
-                    if (c)
+                    if (isCompleted (entries[i]))
                     {
-                        entries [i].completed = c;
+                        entries [i].completed = true;
                         OnCompleted (entries [i]);
                     }
                 }

@@ -72,10 +72,10 @@ public class GameCenterAndroid : GameCenterImpl
         });
     }
 
-    public void ReportProgress(string id, float v)
+    public void ReportProgress(string id, float progress)
     {
-        PlayGamesPlatform.Instance.ReportProgress (id, v, (ok) => {
-            Debug.LogFormat ("ReportProgress {0} {1:N0}%: {2}", id, v, ok);
+        PlayGamesPlatform.Instance.ReportProgress (id, progress, (ok) => {
+            Debug.LogFormat ("ReportProgress {0} {1:N0}%: {2}", id, progress, ok);
         });
     }
 

@@ -68,8 +68,8 @@ public class GameCenterBase : MonoBehaviour {
 		impl.ReportScore(score, leaderboardID);
 	}
 
-	public void ReportProgress(string id, float v) {
-		impl.ReportProgress(id, v);
+	public void ReportProgress(string id, float progress) {
+		impl.ReportProgress(id, progress);
 	}
 
 	public void ShowLeaderboardUI(string id) {

@@ -54,9 +54,9 @@ public class GameCenterFake : GameCenterImpl
     }
 
 
-    public void ReportProgress(string id, float v)
+    public void ReportProgress(string id, float progress)
     {
-        Debug.LogFormat ("ReportProgress {0} {1:N0}%", id, v);
+        Debug.LogFormat ("ReportProgress {0} {1:N0}%", id, progress);
     }
 
     public void ShowLeaderboardUI(string id)

@@ -6,7 +6,7 @@ using System.Reflection;
 /// </summary>
 static class GameCenterIds
 {
-    static string[] names = new string[24];
+    static string[] names = new string[(int)GameCenterId.Count];
 
     public static string Name(GameCenterId id)
     {
@@ -34,7 +34,6 @@ static class GameCenterIds
         // again.
         if (constInfo == null)
             return string.Empty;
-        string retVal = constInfo.GetValue (null).ToString ();
-        return retVal;
+        return constInfo.GetValue (null).ToString ();
     }
 }

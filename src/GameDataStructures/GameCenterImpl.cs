@@ -153,7 +153,7 @@ public interface GameCenterImpl  {
     bool IsConnecting { get; }
 
     void ReportScore(long score, string leaderboardID);
-    void ReportProgress(string id, float v);
+    void ReportProgress(string id, float progress);
     void ShowLeaderboardUI(string id);
     void ShowAchievementsUI();
 

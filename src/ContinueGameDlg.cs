@@ -81,9 +81,6 @@ public class ContinueGameDlg : PopupUI, AdsButtonContext {
 	}
 	#endregion
 
-	/// <summary>
-	/// Ons the coin button.
-	/// </summary>
 	void OnCoinBtn() {
 		Analytics.MonoSingleton<Analytics.Flurry>.Instance.LogEvent ("continue coin x1000");
 

@@ -43,9 +43,6 @@ public class GameOverScene : GameSceneControl {
 		shareBtn.OnClick (OnShareBtn);
 	}
 
-	/// <summary>
-	/// Ons the active scene.
-	/// </summary>
 	public override void OnActiveScene ()
 	{
 		if (IsActiveScene) {
@@ -127,9 +124,6 @@ public class GameOverScene : GameSceneControl {
 		characterLink.LoadResource(GameData.Instance.CurrentCharacter);
 	}
 
-	/// <summary>
-	/// Ons the home button.
-	/// </summary>
 	public void OnHomeBtn() {
 		MainScene.Load (playScene);
 	}

@@ -23,10 +23,7 @@ public class GameSceneControl : MonoBehaviour {
 
 	}
 
-	/// <summary>
-	/// Ons the back key.
-	/// </summary>
-	/// <returns><c>true</c>, if back key was ressed, <c>false</c> otherwise.</returns>
+	/// <returns><c>true</c>, if back key was pressed, <c>false</c> otherwise.</returns>
 	public virtual bool OnEscapeKey() {
 		return false;
 	}

@@ -145,9 +145,6 @@ public class PlayScene : SceneScript {
 
 
 	#region Buttons
-	/// <summary>
-	/// Ons the start game button.
-	/// </summary>
 	public void OnStartGameBtn() {
 		Analytics.MonoSingleton<Analytics.Flurry>.Instance.LogEvent ("restart game");
 		SetScene (playScene);
@@ -194,9 +191,6 @@ public class PlayScene : SceneScript {
 		base.OnIapInitialized ();
 	}
 
-	/// <summary>
-	/// Ons the begin purchase.
-	/// </summary>
 	public override void OnBeginPurchase (string productId)
 	{
 		base.OnBeginPurchase (productId);
@@ -204,9 +198,6 @@ public class PlayScene : SceneScript {
 		LoadingPopup.Show ("LoadingPopup");
 	}
 
-	/// <summary>
-	/// Ons the process purchase ok.
-	/// </summary>
 	public override void OnProcessPurchaseOk (string productId)
 	{
 		base.OnProcessPurchaseOk (productId);

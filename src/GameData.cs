@@ -45,9 +45,9 @@ public class GameData : GameDataBase
 
     #region Game Data
     /// <summary>
-    /// Indexed by the GameMode value cast to int, so every mode value must be below 102.
+    /// Indexed by the GameMode value cast to int, so every mode value must be below ModeCount.
     /// </summary>
-    int[] playCounts = new int[102];
+    int[] playCounts = new int[(int)GameMode.ModeCount];
 
     PlayerPrefInt coinCount = new PlayerPrefInt("CoinCount", 0);
     public readonly int GachaPrice = 3000;
@@ -175,7 +175,7 @@ public class GameData : GameDataBase
     {
         base.LoadGameData ();
 
-        for (int i = 0; i < 102; i++)
+        for (int i = 0; i < (int)GameMode.ModeCount; i++)
         {
             var m = (GameMode)i;
             // The key uses the enum name, so values with no named member save under their number.
@@ -185,7 +185,7 @@ public class GameData : GameDataBase
 
     protected override void SaveGameData()
     {
-        for (int i = 0; i < 102; i++)
+        for (int i = 0; i < (int)GameMode.ModeCount; i++)
         {
             var m = (GameMode)i;
             PlayerPrefs.SetInt ("PlayCount" + m.ToString(), playCounts[i]);

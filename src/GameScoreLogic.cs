@@ -7,8 +7,7 @@ public class GameScoreLogic {
     }
 
     public void OnEatItem(IGameLogic gameLogic, ItemControl ic) {
-        int addScore = ScoreForItem(ic);
-        gameLogic.AddScore(addScore);
+        gameLogic.AddScore(ScoreForItem(ic));
     }
 
     public void OnPageFlipped(IGameLogic gameLogic, PageControl pc, bool passed) {
@@ -25,8 +24,8 @@ public class GameScoreLogic {
         case ItemType.SilverCoin: score = 50; break;
         case ItemType.GoldCoin: score = 100; break;
         default:
-            // Item types numbered below 100 that are not coins score 1000 points.
-            if ((int)ic.itemType < 100) {
+            // Item types below ExtraIds that are not coins score 1000 points.
+            if (ic.itemType < ItemType.ExtraIds) {
                 score = 1000;
             }
             break;

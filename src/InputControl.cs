@@ -13,7 +13,7 @@ public class InputControl : MonoBehaviour {
 	void Start () {
 		// State codes passed to onInput: 0 is press, 1 is drag, 2 is release; both PointerUp and
 		// EndDrag send 2.
-		var et = MeshRendererUtil.GetOrAddComponent<UnityEngine.EventSystems.EventTrigger> (((Component)inputArea).gameObject);
+		var et = MeshRendererUtil.GetOrAddComponent<UnityEngine.EventSystems.EventTrigger> (inputArea.gameObject);
 
 		UIUtil.AddDelegate (et, UnityEngine.EventSystems.EventTriggerType.PointerDown, delegate(UnityEngine.EventSystems.BaseEventData e) {
 			OnMousePos (e, 0);

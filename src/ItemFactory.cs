@@ -22,7 +22,7 @@ public class ItemFactory : MonoBehaviour {
 		// Item types 1 to 99 map to prefab index type minus 1; other types return null.
 		int idx = (int) itemType - 1;
 
-		if ((int) itemType <= 0 || (int) itemType >= 100) {
+		if (itemType <= ItemType.None || itemType >= ItemType.ExtraIds) {
 			return null;
 		}
 

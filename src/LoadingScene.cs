@@ -84,7 +84,6 @@ public class LoadingScene : MonoBehaviour
 
     void OnLoadingCompleted()
     {
-        string nextScene = nextSceneName;
-        Application.LoadLevel(nextScene);
+        Application.LoadLevel(nextSceneName);
     }
 }

@@ -30,10 +30,7 @@ public class LocalizedSprite : MonoBehaviour {
 	{
 		SystemLanguage lang = Translations.Instance.CurrentLanguage;
 
-		Sprite img;
-		string obj_str = lang.ToString();
-		img =	Resources.Load(assetFilePath + obj_str , typeof(Sprite)) as Sprite;
-		return img;
+		return Resources.Load(assetFilePath + lang.ToString() , typeof(Sprite)) as Sprite;
 	}
 		
 

@@ -85,9 +85,7 @@ public class MainScene : SceneScript {
 
 
 	public void StartGame(GameMode mode) {
-		// 1
 		GameData.Instance.currentGameSetup = new GameSetup (){ gameMode = mode };
-		// 2
 		CharScene.Load (this, true);
 	}
 
@@ -139,9 +137,6 @@ public class MainScene : SceneScript {
 		base.OnIapInitialized ();
 	}
 
-	/// <summary>
-	/// Ons the begin purchase.
-	/// </summary>
 	public override void OnBeginPurchase (string productId)
 	{
 		base.OnBeginPurchase (productId);
@@ -149,9 +144,6 @@ public class MainScene : SceneScript {
 		LoadingPopup.Show ("LoadingPopup");
 	}
 
-	/// <summary>
-	/// Ons the process purchase ok.
-	/// </summary>
 	public override void OnProcessPurchaseOk (string productId)
 	{
 		base.OnProcessPurchaseOk (productId);
@@ -182,18 +174,18 @@ public class MainScene : SceneScript {
 	/// </summary>
 	protected virtual void OnEscapeKey() {
 		
-		GameObject shopBtnObject = GameObject.Find ("ShopPopup");
+		GameObject shopPopup = GameObject.Find ("ShopPopup");
 
-		GameObject UIPopup = GameObject.Find ("CanvasPopup");
+		GameObject canvasPopup = GameObject.Find ("CanvasPopup");
 		// GameObject.Find returns null when CanvasPopup is missing or inactive, so this call then
 		// throws.
-		PopupUI helpPopup = UIPopup.GetComponentInChildren<PopupUI> ();
+		PopupUI openPopup = canvasPopup.GetComponentInChildren<PopupUI> ();
 
-		if (helpPopup) {
-			helpPopup.gameObject.SetActive (false);
+		if (openPopup) {
+			openPopup.gameObject.SetActive (false);
 		} 
-		else if (shopBtnObject) {
-			shopBtnObject.SetActive (false);
+		else if (shopPopup) {
+			shopPopup.SetActive (false);
 		} else {
 			YesNoPopup.ToggleDialog (popupCanvas, "QuitDlg", (v) => {
 				if (v) {

@@ -56,9 +56,9 @@ public class MessagePopup : PopupUI {
         {
             // The callback is cleared before it runs, so if it calls Show again with a new
             // callback, that new callback is not wiped afterwards.
-            Action a = onBtn;
+            Action callback = onBtn;
             onBtn = null;
-            a();
+            callback();
         }
     }
     public void Hide()

@@ -11,11 +11,11 @@ public class NewRecordPopup : SharePopupBase, AdsButtonContext{
 	
 	public static void ShowNewRecord( Canvas popupCanvas, int score, string reward, Action onAdsOk=null, Action onClose=null )
 	{
-        string f = Translations.Instance.GetTextValue("New Record/DialogMessageFmt");
-		string message = string.Format(f, score);
+        string messageFmt = Translations.Instance.GetTextValue("New Record/DialogMessageFmt");
+		string message = string.Format(messageFmt, score);
 
-        string f2 = Translations.Instance.GetTextValue("New Record/PostMessageFmt");
-		string post = string.Format(f2, score);
+        string postFmt = Translations.Instance.GetTextValue("New Record/PostMessageFmt");
+		string post = string.Format(postFmt, score);
 
         // GetDialog returns null when the prefab is missing, and the writes that follow would then
         // fail.

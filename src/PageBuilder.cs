@@ -26,8 +26,8 @@ public class PageBuilder : MonoBehaviour {
 
 		// Materials are cloned for each page so that recolouring one page leaves the prefab and
 		// the other pages untouched.
-		page1Mat = (Material)Instantiate(page1Prefab.GetComponent<Renderer>().sharedMaterial);
-		page2Mat = (Material)Instantiate(page2Prefab.GetComponent<Renderer>().sharedMaterial);
+		page1Mat = Instantiate(page1Prefab.GetComponent<Renderer>().sharedMaterial);
+		page2Mat = Instantiate(page2Prefab.GetComponent<Renderer>().sharedMaterial);
 		page1Mat.color = pageMaterial.color1;
 		page2Mat.color = pageMaterial.color2;
 
@@ -36,12 +36,12 @@ public class PageBuilder : MonoBehaviour {
 			// in plain colour1.
 			page1bMat = page1cMat = page1Mat;
 		} else {
-			page1bMat = (Material)Instantiate(page1Mat);
+			page1bMat = Instantiate(page1Mat);
 			page1bMat.mainTexture = gridPatternTex;
 			page1bMat.mainTextureScale = Vector2.one * 0.5f;
 			page1bMat.mainTextureOffset = new Vector2(0, 0);
 
-			page1cMat = (Material)Instantiate(page1Mat);
+			page1cMat = Instantiate(page1Mat);
 			page1cMat.mainTexture = gridPatternTex;
 			page1cMat.mainTextureScale = Vector2.one * 0.5f;
 			// The two check materials differ only in vertical offset, showing opposite halves of
@@ -71,7 +71,7 @@ public class PageBuilder : MonoBehaviour {
 		return pagectrl;
 	}
 
-	private void CreateRegion(Transform gt, Vector2 cellSize, int holex, int holey) {
+	private void CreateRegion(Transform parent, Vector2 cellSize, int holex, int holey) {
 		var lbBorder = pageSetup.LbBorder;
 		var rtBorder = pageSetup.RtBorder;
 		var size = pageSetup.PageSize;
@@ -79,19 +79,19 @@ public class PageBuilder : MonoBehaviour {
 		// Page y grows downward from the top: rtBorder.y is the top strip and lbBorder.y the
 		// bottom one, which is why rows are placed from size.y minus lbBorder.y.
 		if(rtBorder.y > 0) {
-			CreateRect(gt, Vector2.zero, new Vector2(size.x, rtBorder.y), page1Mat, page2Mat); 
+			CreateRect(parent, Vector2.zero, new Vector2(size.x, rtBorder.y), page1Mat, page2Mat); 
 		}
 
 		if(lbBorder.y > 0) {
-			CreateRect(gt, new Vector2(0, size.y-lbBorder.y), new Vector2(size.x, lbBorder.y), page1Mat, page2Mat);
+			CreateRect(parent, new Vector2(0, size.y-lbBorder.y), new Vector2(size.x, lbBorder.y), page1Mat, page2Mat);
 		}
 
 		if(lbBorder.x > 0) {
-			CreateRect(gt, new Vector2(0, rtBorder.y), new Vector2(lbBorder.x, size.y - lbBorder.y - rtBorder.y), page1Mat, page2Mat);
+			CreateRect(parent, new Vector2(0, rtBorder.y), new Vector2(lbBorder.x, size.y - lbBorder.y - rtBorder.y), page1Mat, page2Mat);
 		}
 
 		if(rtBorder.x > 0) {
-			CreateRect(gt, new Vector2(size.x - rtBorder.x, rtBorder.y), new Vector2(rtBorder.x, size.y - lbBorder.y - rtBorder.y), page1Mat, page2Mat);
+			CreateRect(parent, new Vector2(size.x - rtBorder.x, rtBorder.y), new Vector2(rtBorder.x, size.y - lbBorder.y - rtBorder.y), page1Mat, page2Mat);
 		}
 
 		Vector2 pos;
@@ -123,26 +123,26 @@ public class PageBuilder : MonoBehaviour {
 					}
 				}
 
-				CreateRect(gt, pos, cellSize, mat, page2Mat);
+				CreateRect(parent, pos, cellSize, mat, page2Mat);
 			}
 		}
 	}
 
-	private void CreateRect(Transform gt, Vector2 origin, Vector2 sz, Material mat1, Material mat2) {
+	private void CreateRect(Transform parent, Vector2 origin, Vector2 sz, Material mat1, Material mat2) {
 		Vector3 pos;
 		pos.z = 0;
 		pos.x = origin.x + sz.x * 0.5f;
 		pos.y = origin.y + sz.y * 0.5f;
 
-		CreateRect(gt, pos, new Vector3(sz.x, sz.y, 1), 0, page1Prefab, mat1);
+		CreateRect(parent, pos, new Vector3(sz.x, sz.y, 1), 0, page1Prefab, mat1);
 		// The back face is a second quad turned 180 degrees, so each side of the page shows its
 		// own colour.
-		CreateRect(gt, pos, new Vector3(sz.x, sz.y, 1), 180, page2Prefab, mat2);
+		CreateRect(parent, pos, new Vector3(sz.x, sz.y, 1), 180, page2Prefab, mat2);
 
 	}
-	private GameObject CreateRect(Transform gt, Vector3 pos, Vector3 sz, float rot, GameObject prefab, Material mat) {
-		GameObject obj = Instantiate(prefab) as GameObject;
-		obj.transform.parent = gt;
+	private GameObject CreateRect(Transform parent, Vector3 pos, Vector3 sz, float rot, GameObject prefab, Material mat) {
+		GameObject obj = Instantiate(prefab);
+		obj.transform.parent = parent;
 		obj.transform.localPosition = pos;
 		// Each quad is enlarged by 0.005 so neighbours overlap slightly and no seams show between
 		// them.

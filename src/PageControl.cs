@@ -108,8 +108,7 @@ public class PageControl : MonoBehaviour {
 		
 		time += deltaTime;
 
-		float rot = PageRotation;
-        UpdateRotation(rot);
+        UpdateRotation(PageRotation);
 	}
 
 	/// <summary>

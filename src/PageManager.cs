@@ -134,8 +134,7 @@ public class PageManager : MonoBehaviour {
 
 		var page = FirstPage;
 		if (page != null) {
-			var t = page.TimeToHalfFlip ();
-			MoveByTime (t);
+			MoveByTime (page.TimeToHalfFlip ());
 		}
 	}
 
@@ -157,8 +156,7 @@ public class PageManager : MonoBehaviour {
 	}
 
 	public void CreateNextPage() {
-		int pageNum;
-		pageNum = ++pageNumSeq;
+		int pageNum = ++pageNumSeq;
 	
 		var pageSetup = listener.GetPageSetup (pageNum);
 

@@ -66,21 +66,21 @@ public class PlayScene : SceneScript {
 	}
 
 	void UpdateBackgroundMat() {
-		int icurrentGameSetup = (int)GameData.Instance.currentGameSetup.gameMode;
+		int modeIndex = (int)GameData.Instance.currentGameSetup.gameMode;
 		// The game mode's enum value indexes the background materials; an out-of-range mode keeps
 		// the current material.
-		if (icurrentGameSetup >= 0 && icurrentGameSetup < backgroundMaterials.Length) {
-			backgroundMesh.sharedMaterial = backgroundMaterials [icurrentGameSetup];
+		if (modeIndex >= 0 && modeIndex < backgroundMaterials.Length) {
+			backgroundMesh.sharedMaterial = backgroundMaterials [modeIndex];
 		}
 	}
 
 	protected override void OnEscapeKey() {
 		// An open continue dialog treats Back as Exit, ending the run.
-		GameObject ContinueOBJ = GameObject.Find ("ContinueGameDlg");
-		ContinueGameDlg ContinueGameScript = ContinueOBJ != null ? ContinueOBJ.GetComponent<ContinueGameDlg>() : null;
+		GameObject continueObj = GameObject.Find ("ContinueGameDlg");
+		ContinueGameDlg continueDlg = continueObj != null ? continueObj.GetComponent<ContinueGameDlg>() : null;
 
-		if (ContinueGameScript) {
-			ContinueGameScript.OnExitBtn();
+		if (continueDlg) {
+			continueDlg.OnExitBtn();
 			return;
 		}
 

@@ -150,9 +150,8 @@ public class PlaySceneControl : GameSceneControl, GameLogicContext, PlayGroundLi
 		// The start-ads doubling flag is consumed here so it applies to one game only.
 		GameData.Instance.currentGameSetup.x2ByStartAds = false;
 		if (gameResult.coinx2ByAds) {
-			var count = CoinCount;
 			// Adding the current coin count once doubles it, for example 12 coins become 24.
-			AddCoin (count);
+			AddCoin (CoinCount);
 		}
 
 		// The result is filled in only after all bonuses so saved data sees the final totals.
@@ -169,9 +168,9 @@ public class PlaySceneControl : GameSceneControl, GameLogicContext, PlayGroundLi
 
 		AdsButtonForCoins.SetCanShowAds (true);
 
-		int num_page = gameResult.NumPages;
-		string key = GameData.Instance.currentGameSetup.gameMode.ToString ();
-		Analytics.MonoSingleton<Flurry>.Instance.LogEvent ("the number of page passed (" + key +") : " + num_page);
+		int numPages = gameResult.NumPages;
+		string modeName = GameData.Instance.currentGameSetup.gameMode.ToString ();
+		Analytics.MonoSingleton<Flurry>.Instance.LogEvent ("the number of page passed (" + modeName +") : " + numPages);
 
         playScene.OnGameOver ();
     }
@@ -217,10 +216,10 @@ public class PlaySceneControl : GameSceneControl, GameLogicContext, PlayGroundLi
 	public override bool OnEscapeKey() {
         // Assumes a "CanvasPopup" object exists; an open continue dialog takes priority over pause
         // and resume.
-        GameObject outWindow = GameObject.Find("CanvasPopup");
+        GameObject canvasPopup = GameObject.Find("CanvasPopup");
 
-        if (outWindow.GetComponentInChildren<ContinueGameDlg> () != null) {
-            outWindow.GetComponentInChildren<ContinueGameDlg>().OnExitBtn();
+        if (canvasPopup.GetComponentInChildren<ContinueGameDlg> () != null) {
+            canvasPopup.GetComponentInChildren<ContinueGameDlg>().OnExitBtn();
             return true;
 		}
 

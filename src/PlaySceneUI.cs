@@ -54,9 +54,7 @@ public class PlaySceneUI : MonoBehaviour {
 	bool UpdateState() {
 		State newState;
 
-		bool ip = listener.IsPlaying ();
-
-		if (ip) {
+		if (listener.IsPlaying ()) {
 			if (listener.IsPaused ()) {
 				newState = State.Paused;
 			} else {

@@ -89,17 +89,17 @@ public class PlayerPositionMarks : MonoBehaviour {
 			for(int j=0; j<numCols; j++) {
 				// Marks are stored row by row, so index = row * numCols + col; on a 3x3 grid cell
 				// (2,1) is index 5.
-				int ci = i * numCols + j;
+				int index = i * numCols + j;
 
-				if(ci >= marks.Count) {
+				if(index >= marks.Count) {
 					marks.Add(null);
 				}
 				
 				if(pageSetup.CheckPosition(j, i)) {
-					GameObject obj = marks[ci];
+					GameObject obj = marks[index];
 					if(obj == null) {
-						obj = Instantiate(prefab) as GameObject;
-						marks[ci] = obj;
+						obj = Instantiate(prefab);
+						marks[index] = obj;
 					}
 
 					Vector3 pos = new Vector3(j,0,i);
@@ -108,8 +108,8 @@ public class PlayerPositionMarks : MonoBehaviour {
 					obj.transform.localPosition = pos;
 					obj.transform.localScale = Vector3.one * 0.85f;
 				} else {
-					Destroy(marks[ci]);
-					marks[ci] = null;
+					Destroy(marks[index]);
+					marks[index] = null;
 				}
 			}
 		}
@@ -141,18 +141,18 @@ public class PlayerPositionMarks : MonoBehaviour {
 		int x, y;
 		
 		pageSetup.PositionToCell(pos, out x, out y);
-		var pm = MarkAt(x, y);
+		var mark = MarkAt(x, y);
 		// A different cell first resets the old mark's rotation, colour and texture.
-		if(curHighlightMark != pm) {
+		if(curHighlightMark != mark) {
 			HideHighlightPosition();
 		}
 
-		if(pm != null) {
-			pm.GetComponent<Renderer>().enabled = true;
-			pm.GetComponent<Renderer>().material.color = color;
-			pm.GetComponent<Renderer>().material.mainTexture = highlightTexture;
+		if(mark != null) {
+			mark.GetComponent<Renderer>().enabled = true;
+			mark.GetComponent<Renderer>().material.color = color;
+			mark.GetComponent<Renderer>().material.mainTexture = highlightTexture;
 
-			curHighlightMark = pm;
+			curHighlightMark = mark;
 		}
 	}
 }

@@ -18,18 +18,18 @@ public class PlayerView : MonoBehaviour
 
 	void Awake()
 	{
-		GameObject tmp = new GameObject();
-		tmp.layer = gameObject.layer;
-		tmp.transform.SetParent(characterLink);
-		tmp.transform.localScale = Vector3.one;
-		tmp.transform.localPosition = Vector3.zero;
-		tmp.transform.rotation = characterRenderer.transform.rotation;
-		tmp.AddComponent<MeshFilter>();
-		var renderer = tmp.AddComponent<MeshRenderer>();
+		GameObject spineObj = new GameObject();
+		spineObj.layer = gameObject.layer;
+		spineObj.transform.SetParent(characterLink);
+		spineObj.transform.localScale = Vector3.one;
+		spineObj.transform.localPosition = Vector3.zero;
+		spineObj.transform.rotation = characterRenderer.transform.rotation;
+		spineObj.AddComponent<MeshFilter>();
+		var renderer = spineObj.AddComponent<MeshRenderer>();
 		renderer.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
 		renderer.receiveShadows = false;
-		charAnimation = tmp.AddComponent<Spine.Unity.SkeletonAnimation>();
-		tmp.SetActive(false);
+		charAnimation = spineObj.AddComponent<Spine.Unity.SkeletonAnimation>();
+		spineObj.SetActive(false);
 
 		motionSpeed = 30.0f;
 		ObjectScale = Vector3.one;
@@ -67,13 +67,8 @@ public class PlayerView : MonoBehaviour
             }            
         }
 
-        Vector3 pos = transform.localPosition;
-        Vector3 lp = Vector3.Lerp(pos, curPlayerPos, Mathf.Clamp01(Time.deltaTime * motionSpeed));
-		transform.localPosition = lp;
-
-        Vector3 sc = transform.localScale;
-        Vector3 ls = Vector3.Lerp(sc, curPlayerScale, Mathf.Clamp01(Time.deltaTime * motionSpeed));
-		transform.localScale = ls;
+		transform.localPosition = Vector3.Lerp(transform.localPosition, curPlayerPos, Mathf.Clamp01(Time.deltaTime * motionSpeed));
+		transform.localScale = Vector3.Lerp(transform.localScale, curPlayerScale, Mathf.Clamp01(Time.deltaTime * motionSpeed));
 
 		if(jumpLoopHeight > 0)
 		{
@@ -153,11 +148,7 @@ public class PlayerView : MonoBehaviour
 
 	public void MoveTo(Vector3 pos, Vector3 scale)
 	{
-        Vector3 value = pos;
-        value.x = pos.x;
-        value.y = pos.y;
-        value.z = pos.z;
-        curPlayerPos = value;
+        curPlayerPos = pos;
 		curPlayerScale = scale;
 	}
 

@@ -35,8 +35,8 @@ public class PopupUI : MonoBehaviour {
 	public static T FindDialog< T >( Canvas popupCanvas, string name ) where T: PopupUI
 	{
 		// The lookup uses the object name set in CreateDialog and checks direct children only.
-		Transform go = popupCanvas.transform.FindChild(name);
-		if( go == null ) return null;
-		return go.GetComponent<T>();
+		Transform child = popupCanvas.transform.FindChild(name);
+		if( child == null ) return null;
+		return child.GetComponent<T>();
 	}
 }

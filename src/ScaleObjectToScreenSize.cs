@@ -46,9 +46,7 @@ public class ScaleObjectToScreenSize : MonoBehaviour {
 		// This is half of the amount by which the scaled height exceeds the screen height.
 		// Example: scale (5,12), aspect 0.5: 2.4 - 2 = 0.4, times 2.5 gives 1, because the screen
 		// is 10 high and the sprite is 12.
-		float num = 1.0f / width_height_ratio_of_image - 1.0f / refCamera.aspect;
-		float val = num * (transform.localScale.x * 0.5f);
-
-		return val;
+		float excessHeightPerWidth = 1.0f / width_height_ratio_of_image - 1.0f / refCamera.aspect;
+		return excessHeightPerWidth * (transform.localScale.x * 0.5f);
 	}
 }

@@ -21,36 +21,36 @@ public class SceneScript : MonoBehaviour
 		}
 		if(popupCanvas == null)
 		{
-				GameObject g = new GameObject();
-				g.name = "CanvasPopup";
-				g.layer = mainCanvas.gameObject.layer;
-				RectTransform t = g.AddComponent<RectTransform>();
-				t.SetParent(mainCanvas.transform.parent);
+				GameObject popupObj = new GameObject();
+				popupObj.name = "CanvasPopup";
+				popupObj.layer = mainCanvas.gameObject.layer;
+				RectTransform popupRect = popupObj.AddComponent<RectTransform>();
+				popupRect.SetParent(mainCanvas.transform.parent);
 
-				popupCanvas = g.AddComponent<Canvas>();
+				popupCanvas = popupObj.AddComponent<Canvas>();
 				popupCanvas.sortingLayerName = "Popup";
 				popupCanvas.renderMode = RenderMode.ScreenSpaceCamera;
 				popupCanvas.worldCamera = mainCanvas.worldCamera;
 				popupCanvas.planeDistance = 10;
 
-				CanvasScaler cs = g.AddComponent<CanvasScaler>();
+				CanvasScaler popupScaler = popupObj.AddComponent<CanvasScaler>();
 
-				g.AddComponent<UnityEngine.UI.GraphicRaycaster>();
+				popupObj.AddComponent<UnityEngine.UI.GraphicRaycaster>();
 
-				RectTransform t2 = mainCanvas.GetComponent<RectTransform>();
-				t.localPosition = t2.localPosition;
-				t.localRotation = t2.localRotation;
-				t.localScale = t2.localScale;
-				t.sizeDelta = t2.sizeDelta;
+				RectTransform mainRect = mainCanvas.GetComponent<RectTransform>();
+				popupRect.localPosition = mainRect.localPosition;
+				popupRect.localRotation = mainRect.localRotation;
+				popupRect.localScale = mainRect.localScale;
+				popupRect.sizeDelta = mainRect.sizeDelta;
 
-				CanvasScaler cs2 = mainCanvas.GetComponent<CanvasScaler>();
-				cs.uiScaleMode = cs2.uiScaleMode;
-				cs.referenceResolution = cs2.referenceResolution;
-				cs.screenMatchMode = cs2.screenMatchMode;
-				cs.matchWidthOrHeight = cs2.matchWidthOrHeight;
+				CanvasScaler mainScaler = mainCanvas.GetComponent<CanvasScaler>();
+				popupScaler.uiScaleMode = mainScaler.uiScaleMode;
+				popupScaler.referenceResolution = mainScaler.referenceResolution;
+				popupScaler.screenMatchMode = mainScaler.screenMatchMode;
+				popupScaler.matchWidthOrHeight = mainScaler.matchWidthOrHeight;
 #pragma warning disable 612,618
-				cs.dynamicPixelsPerUnit = cs2.dynamicPixelsPerUnit;
-				cs.referencePixelsPerUnit = cs2.referencePixelsPerUnit;
+				popupScaler.dynamicPixelsPerUnit = mainScaler.dynamicPixelsPerUnit;
+				popupScaler.referencePixelsPerUnit = mainScaler.referencePixelsPerUnit;
 #pragma warning restore 612,618
 		}
 

@@ -10,11 +10,11 @@ public class ShareScorePopup : SharePopupBase{
 	/// translation table.
 	/// </summary>
 	public static void ShareScore( Canvas popupCanvas, int score, Action onShareOk=null, Action onClose=null ){
-        string f = Translations.Instance.GetTextValue("ShareScore/DialogMessageFmt");
-		string message = string.Format(f, score);
+        string messageFmt = Translations.Instance.GetTextValue("ShareScore/DialogMessageFmt");
+		string message = string.Format(messageFmt, score);
 
-        string f2 = Translations.Instance.GetTextValue("ShareScore/PostMessageFmt");
-		string post = string.Format(f2, score);
+        string postFmt = Translations.Instance.GetTextValue("ShareScore/PostMessageFmt");
+		string post = string.Format(postFmt, score);
 
 		ShareScorePopup p = GetDialog< ShareScorePopup >( popupCanvas, "ShareScorePopup" );
 		p.onShareOk = onShareOk;

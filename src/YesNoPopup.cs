@@ -42,9 +42,9 @@ public class YesNoPopup : PopupUI{
 	void OnBtn( bool ok )
 	{
 		Hide();
-		Action< bool > a = onBtn;
+		Action< bool > callback = onBtn;
 		onBtn = null;
-		if( a != null ) a( ok );
+		if( callback != null ) callback( ok );
 	}
 	
 	public void Hide()

@@ -127,14 +127,12 @@ public class SharePopupBase : PopupUI{
 	
 	/// <summary>
 	/// The 1 second wait lets the share UI take focus first; after that the loop waits until the
-	/// app has focus again. The time value is counted but never read.
+	/// app has focus again.
 	/// </summary>
 	private IEnumerator WaitForSharing(){
 		yield return new WaitForSeconds( 1 );
-		float time = 0;
 		while( !hasFocus ){
 			yield return null;
-			time += Time.deltaTime;
 		}
 		LoadingPopup.Hide( loadingPopupName );
 		

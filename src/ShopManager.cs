@@ -20,15 +20,15 @@ public class ShopManager : MonoBehaviour {
 		var numCoinKind = GameResources.Instance.NumCoinKinds;
 		// Rows stack down by 110 units from id 1; for example, with 6 kinds id 1 sits at y=220 and
 		// id 6 at y=-330.
-		int _id = numCoinKind / 2 - id;
-		shopItem.transform.localPosition = Vector3.up * _id * 110;
+		int rowOffset = numCoinKind / 2 - id;
+		shopItem.transform.localPosition = Vector3.up * rowOffset * 110;
 
 		// 구글 인앱
 		shopItem.buyBtn.Setup (product);
 
 		int idx = id - 1;
 		shopItem.txtAmount.text = "x" + IapManager.Instance.GetCoinDatas [idx].ToString();
-		shopItem.txtCost.text = SetCost (id);
+		shopItem.txtCost.text = GetCostText (id);
 		// Indexes imgItems by id-1, so the array needs an entry for every id; a null entry falls
 		// back to the first sprite.
 		if (imgItems [id - 1] != null) {
@@ -38,7 +38,7 @@ public class ShopManager : MonoBehaviour {
 		}
 	}
 
-	private string SetCost(int id) {
+	private string GetCostText(int id) {
 		// Display prices are fixed by id, and any other id shows $0.00.
 		switch (id) {
 		case 1:

@@ -35,8 +35,7 @@ public class SilentModeChecker : MonoBehaviour {
 		using (AndroidJavaClass player = new AndroidJavaClass( "com.unity3d.player.UnityPlayer" ))
 		using (AndroidJavaObject activity = player.GetStatic<AndroidJavaObject>("currentActivity"))
 		using (AndroidJavaObject am = activity.Call<AndroidJavaObject>("getSystemService", "audio")) { // ex) activity.getSystemService("context");
-			int ringmode = am.Call<int>("getRingerMode"); // ex) am.getRingerMode();
-			return ringmode;
+			return am.Call<int>("getRingerMode"); // ex) am.getRingerMode();
 		}
 	}
 }

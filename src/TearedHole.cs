@@ -18,16 +18,16 @@ public class TearedHole : MonoBehaviour {
 	public void ShowAt(Vector3 pos) {
 		gameObject.SetActive(true);
 
-		var igs = PageManager.Instance.LastFlippedPageMaterial;
+		var pmat = PageManager.Instance.LastFlippedPageMaterial;
 		// The hole takes the colours of the next page in the alternation, so its floor matches
 		// what shows through it.
-		var hole = igs.Next();
+		var nextMat = pmat.Next();
 
-		holeMesh.material.color = hole.color2;
-		leftMesh.material.color = igs.color1;
-		rightMesh.material.color = igs.color1;
-		backMesh.material.color = igs.color1;
-		frontMesh.material.color = igs.color2;
+		holeMesh.material.color = nextMat.color2;
+		leftMesh.material.color = pmat.color1;
+		rightMesh.material.color = pmat.color1;
+		backMesh.material.color = pmat.color1;
+		frontMesh.material.color = pmat.color2;
 
 		transform.localPosition = pos;
 		iTween.PunchScale(gameObject, Vector3.up * 0.5f, 1.0f);

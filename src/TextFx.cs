@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class TextFx : MonoBehaviour {
 
 	float timelen = 0.5f;
-	CanvasGroup spritesCg;
+	CanvasGroup textCg;
 	float time;
 	Vector3 pos1, pos2;
 
@@ -15,10 +15,10 @@ public class TextFx : MonoBehaviour {
 	{
 		// Converts a world point to screen pixels, then scales them into uiFxRoot units, e.g.
 		// pixel x 540 on a 1080-wide screen with a 720-wide root becomes 360.
-		Vector2 camPixelRatio = Camera.main.pixelRect.size;
+		Vector2 camPixelSize = Camera.main.pixelRect.size;
 		Vector2 pixelPos = RectTransformUtility.WorldToScreenPoint (Camera.main, pos);
-		pixelPos.x *= uiFxRoot.rect.width / camPixelRatio.x;
-		pixelPos.y *= uiFxRoot.rect.height / camPixelRatio.y;
+		pixelPos.x *= uiFxRoot.rect.width / camPixelSize.x;
+		pixelPos.y *= uiFxRoot.rect.height / camPixelSize.y;
 
 		GameObject go = new GameObject ();
 		var rt = go.AddComponent<RectTransform> ();
@@ -48,10 +48,10 @@ public class TextFx : MonoBehaviour {
 		pos1 = text.transform.localPosition;
 		pos2 = pos1 + Vector3.up * 50f; 
 
-		spritesCg = text.gameObject.AddComponent<CanvasGroup> ();
+		textCg = text.gameObject.AddComponent<CanvasGroup> ();
 		// The floating text never blocks taps on the UI behind it.
-		spritesCg.blocksRaycasts = false;
-		spritesCg.interactable = false;
+		textCg.blocksRaycasts = false;
+		textCg.interactable = false;
 
 		UpdateMotion ();
 
@@ -86,7 +86,7 @@ public class TextFx : MonoBehaviour {
 	}
 
 	void UpdateMotion(){
-		if (spritesCg == null)
+		if (textCg == null)
 			return;
 		
 		time += Time.deltaTime;
@@ -95,7 +95,7 @@ public class TextFx : MonoBehaviour {
 		// Squared progress starts slowly and speeds up, e.g. half way in time gives a quarter of
 		// the rise.
 		float p2 = Mathf.Clamp01 (progress * progress);
-		spritesCg.transform.localPosition = Vector3.Lerp (pos1, pos2, p2);
-		spritesCg.alpha = 1 - p2;
+		textCg.transform.localPosition = Vector3.Lerp (pos1, pos2, p2);
+		textCg.alpha = 1 - p2;
 	}
 }

@@ -76,8 +76,8 @@ public class Translations : MonoBehaviour
     public void LoadData(SystemLanguage lang)
     {
         currentLang = lang;
-        string url = string.Format("translations/{0}", currentLang);
-        TextAsset asset = Resources.Load<TextAsset> (url);
+        string path = string.Format("translations/{0}", currentLang);
+        TextAsset asset = Resources.Load<TextAsset> (path);
         if (asset == null)
             return;
         data.LoadFromString (asset.text);
@@ -198,7 +198,7 @@ public class TranslationsLoader
 			return;
         data.isLoading = true;
 		data.loadingError = string.Empty;
-        mb.StartCoroutine (DownloadConfig ());
+        mb.StartCoroutine (DownloadTranslations ());
     }
 
     public bool LoadFromFile()
@@ -207,7 +207,7 @@ public class TranslationsLoader
         return LoadFromString(txt);
     }
 
-    IEnumerator DownloadConfig()
+    IEnumerator DownloadTranslations()
     {
         Debug.Log("<color=aqua>Download Translations.. " + lang + "</color>");
         WWW www = new WWW(DataUrl);

@@ -22,13 +22,13 @@ public class WheelArrow : MonoBehaviour{
 	/// Slots are 90 degrees apart. The arrow is pushed over the middle 15 degrees of each slot gap
 	/// (37.5 to 52.5), in proportion to how far the wheel is into that range.
 	/// </summary>
-	public void OnRotate( float a ){
+	public void OnRotate( float angle ){
 		float space = 90;
-		a = a % space;
-		float d = ( space - dragAngle ) * 0.5f;
-		if( a > d && a < d + dragAngle ){
+		angle = angle % space;
+		float dragStart = ( space - dragAngle ) * 0.5f;
+		if( angle > dragStart && angle < dragStart + dragAngle ){
 			state = State.Drag;
-			SetRotation( (a-d) / dragAngle );
+			SetRotation( (angle-dragStart) / dragAngle );
 		}
 		else{
 			Return();

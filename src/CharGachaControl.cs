@@ -41,7 +41,8 @@ internal class CharGachaControl
 			i++;
 		}
 		
-		// The wheel returns a slot index, which is mapped back to a character index through slotCharIndices.
+		// The wheel returns a slot index, which is mapped back to a character index through
+		// slotCharIndices.
 		charIndex = slotCharIndices[ wheel.StartSpin( slotProbs ) ];
 
         alreadyHasCharacter = GameData.Instance.HasCharacter(charIndex);
